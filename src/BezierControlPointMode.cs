@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum BezierControlPointMode
+{
+    Free,
+    Aligned,
+    Mirrored
+}
