@@ -1,0 +1,135 @@
+// Stand-in for Unity's engine: Renderer, MeshRenderer, MeshFilter, Mesh, LineRenderer and TextMesh (nothing is drawn).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        Material[] shared = new Material[0];
+        List<Material> instances = new List<Material>();
+        public bool enabled = true;
+
+        // A copy owns none of the copies made for the original.
+        internal override Object EngineClone()
+        {
+            Renderer copy = (Renderer)base.EngineClone();
+            copy.instances = new List<Material>();
+            return copy;
+        }
+
+        public Material[] sharedMaterials
+        {
+            get { return (Material[])shared.Clone(); }
+            set { shared = (Material[])value.Clone(); }
+        }
+
+        public Material sharedMaterial
+        {
+            get { return shared.Length > 0 ? shared[0] : null; }
+            set
+            {
+                if (shared.Length == 0)
+                    shared = new Material[1];
+                shared[0] = value;
+            }
+        }
+
+        // As Unity: the first use gives this renderer its own copies of its materials.
+        public Material[] materials
+        {
+            get
+            {
+                for (int i = 0; i < shared.Length; i++)
+                    if (shared[i] != null && !instances.Contains(shared[i]))
+                    {
+                        Material copy = new Material(shared[i]);
+                        copy.name = shared[i].name + " (Instance)";
+                        instances.Add(copy);
+                        shared[i] = copy;
+                    }
+                return sharedMaterials;
+            }
+            set { sharedMaterials = value; }
+        }
+
+        public Material material
+        {
+            get { return shared.Length > 0 ? materials[0] : null; }
+            set { sharedMaterial = value; }
+        }
+
+        public Bounds bounds
+        {
+            get
+            {
+                MeshFilter filter = GetComponent<MeshFilter>();
+                if (filter == null || filter.sharedMesh == null)
+                    return new Bounds(transform.position, Vector3.zero);
+                Bounds b = filter.sharedMesh.bounds;
+                return new Bounds(transform.TransformPoint(b.center), Vector3.Scale(b.size, transform.lossyScale));
+            }
+        }
+    }
+
+    public class MeshRenderer : Renderer
+    {
+    }
+
+    public class MeshFilter : Component
+    {
+        public Mesh sharedMesh;
+        public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
+    }
+
+    public class Mesh : Object
+    {
+        public Vector3[] vertices = new Vector3[0];
+        public int[] triangles = new int[0];
+        public Bounds bounds;
+
+        public void RecalculateBounds()
+        {
+            if (vertices.Length == 0)
+            {
+                bounds = new Bounds();
+                return;
+            }
+            Bounds b = new Bounds(vertices[0], Vector3.zero);
+            foreach (Vector3 v in vertices)
+                b.Encapsulate(v);
+            bounds = b;
+        }
+    }
+
+    public class LineRenderer : Renderer
+    {
+        Vector3[] positions = new Vector3[0];
+        public bool useWorldSpace = true;
+
+        public int positionCount
+        {
+            get { return positions.Length; }
+            set { System.Array.Resize(ref positions, value); }
+        }
+
+        public void SetVertexCount(int count)
+        {
+            positionCount = count;
+        }
+
+        public void SetPosition(int index, Vector3 position)
+        {
+            positions[index] = position;
+        }
+
+        public Vector3 GetPosition(int index)
+        {
+            return positions[index];
+        }
+    }
+
+    public class TextMesh : Component
+    {
+        public string text;
+    }
+}

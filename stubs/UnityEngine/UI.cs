@@ -1,0 +1,146 @@
+// Stand-in for Unity's engine: the UI components (Text, Image, Button, Slider, ScrollRect, InputField); values only, nothing is drawn.
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Graphic : UIBehaviour
+    {
+        public Color color = Color.white;
+        public Material material;
+    }
+
+    public class MaskableGraphic : Graphic
+    {
+    }
+
+    public class Text : MaskableGraphic
+    {
+        public string text = "";
+        public Font font;
+        public int fontSize = 14;
+    }
+
+    public class Image : MaskableGraphic
+    {
+        public enum Type { Simple, Sliced, Tiled, Filled }
+
+        public Sprite sprite;
+        public Type type;
+        public float fillAmount = 1f;
+        public bool preserveAspect;
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        public bool interactable = true;
+    }
+
+    public class Button : Selectable
+    {
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+    }
+
+    public class Slider : Selectable
+    {
+        public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
+
+        public class SliderEvent : UnityEvent<float>
+        {
+        }
+
+        float current;
+        public float minValue;
+        public float maxValue = 1f;
+        public bool wholeNumbers;
+        public Direction direction;
+        public SliderEvent onValueChanged = new SliderEvent();
+
+        public float value
+        {
+            get { return current; }
+            set
+            {
+                float v = Mathf.Clamp(value, minValue, maxValue);
+                if (wholeNumbers)
+                    v = Mathf.Round(v);
+                if (v == current)
+                    return;
+                current = v;
+                onValueChanged.Invoke(v);
+            }
+        }
+    }
+
+    public class ScrollRect : UIBehaviour
+    {
+        public class ScrollRectEvent : UnityEvent<Vector2>
+        {
+        }
+
+        Vector2 position = new Vector2(0f, 1f);
+        public RectTransform content;
+        public ScrollRectEvent onValueChanged = new ScrollRectEvent();
+
+        public Vector2 normalizedPosition
+        {
+            get { return position; }
+            set
+            {
+                if (value == position)
+                    return;
+                position = value;
+                onValueChanged.Invoke(value);
+            }
+        }
+
+        public float horizontalNormalizedPosition
+        {
+            get { return position.x; }
+            set { normalizedPosition = new Vector2(value, position.y); }
+        }
+
+        public float verticalNormalizedPosition
+        {
+            get { return position.y; }
+            set { normalizedPosition = new Vector2(position.x, value); }
+        }
+    }
+
+    public class InputField : Selectable
+    {
+        public class OnChangeEvent : UnityEvent<string>
+        {
+        }
+
+        public class SubmitEvent : UnityEvent<string>
+        {
+        }
+
+        string current = "";
+        public Text textComponent;
+        public Graphic placeholder;
+        public OnChangeEvent onValueChanged = new OnChangeEvent();
+        public SubmitEvent onEndEdit = new SubmitEvent();
+
+        // As Unity: the label shows the text.
+        public string text
+        {
+            get { return current; }
+            set
+            {
+                value = value ?? "";
+                if (value == current)
+                    return;
+                current = value;
+                if (textComponent != null)
+                    textComponent.text = value;
+                onValueChanged.Invoke(value);
+            }
+        }
+    }
+}
