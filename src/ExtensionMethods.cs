@@ -1,0 +1,6 @@
+namespace ExtensionMethods
+{
+    public static class Extensions
+    {
+    }
+}
