@@ -121,7 +121,7 @@ namespace UnityEngine
                 }
             foreach (var l in pendingLoads.ToArray())
             {
-                if (!l.op.allowSceneActivation) { l.op.progress = 0.9f; continue; }
+                if (l.op.progress < 0.9f || !l.op.allowSceneActivation) { l.op.progress = 0.9f; continue; }
                 pendingLoads.Remove(l);
                 LoadScene(l.index);
                 l.op.progress = 1f;

@@ -1,4 +1,5 @@
 // Stand-in for Unity's engine: Resources (files under <Application.dataPath>/Resources) and TextAsset.
+using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
@@ -20,11 +21,16 @@ namespace UnityEngine
 
     public static class Resources
     {
-        // .xml or .txt give a TextAsset, .png a Texture2D; a missing file gives null, as Unity.
+        static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+
+        // .xml or .txt give a TextAsset, .png a Texture2D; a missing file gives null, as Unity. The same path gives the same asset until it is destroyed.
         public static Object Load(string path)
         {
             string file = Path.Combine(Application.dataPath, "Resources", path);
-            Object asset = null;
+            Object asset;
+            if (loaded.TryGetValue(file, out asset) && asset != null)
+                return asset;
+            asset = null;
             if (File.Exists(file + ".xml"))
                 asset = new TextAsset(File.ReadAllText(file + ".xml"));
             else if (File.Exists(file + ".txt"))
@@ -37,7 +43,7 @@ namespace UnityEngine
             }
             if (asset != null)
                 asset.name = Path.GetFileName(path);
-            return asset;
+            return loaded[file] = asset;
         }
 
         public static T Load<T>(string path) where T : Object
