@@ -203,7 +203,8 @@ public static class Player
         {
             string s = c switch
             {
-                Text t => "\"" + t.text + "\" font=" + (t.font == null ? "null" : t.font.name),
+                Text t => "\"" + t.text + "\" font=" + (t.font == null ? "null" : t.font.name) + " color=" + t.color,
+                Camera cm => "depthTextureMode=" + cm.depthTextureMode,
                 Image i => "sprite=" + (i.sprite == null ? "null" : i.sprite.name) + " color=" + i.color + " enabled=" + i.enabled,
                 TextMesh t => "\"" + t.text + "\"",
                 LineRenderer l => "points=" + l.positionCount,
