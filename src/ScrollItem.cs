@@ -333,6 +333,7 @@ public class ScrollItem : MonoBehaviour
 	{
 		transform.Find("ModelHolder").Find("Model").GetComponent<MeshRenderer>().enabled = hide;
 		transform.Find("Background").gameObject.SetActive(hide);
+		GetComponent<Collider>().enabled = hide;
 		transform.Find("Lock").gameObject.SetActive(showHideLock);
 	}
 
@@ -631,6 +632,8 @@ public class ScrollItem : MonoBehaviour
 	
 	public void SetDressRightSleeve(Sleeve s)
 	{
+		ClearScrollItem();
+		s.LoadTextures_AO_N();
 		rightSleeve = s;
 		
 		if(s == GlobalVariables.dress.sleeveRight)
