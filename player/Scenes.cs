@@ -111,6 +111,9 @@ public static class Scenes
 
     static void BuildMain()
     {
+        // The strip's ScrollMenager first, as the game's script order had it: a press on a card sets clickedOnGUI before the ScriptsHolder's scripts read it.
+        GameObject strip = new GameObject("3DScroll", typeof(BoxCollider));
+        ScrollMenager scroll = Get<ScrollMenager>(strip.transform, "ScrollHolder");
         // MaterialMenager first: its Awake fills GlobalVariables.materials; ModelMenager before AccessoriesMenager: Start order.
         GameObject scripts = new GameObject("ScriptsHolder", typeof(MaterialMenager), typeof(MenuMenager), typeof(LanguageManager), typeof(FacebookManager),
             typeof(CameraMenager), typeof(ModelMenager), typeof(AccessoriesMenager), typeof(RotationOfModel), typeof(CopyMenager), typeof(HUDFPS), typeof(AudioSource));
@@ -204,7 +207,6 @@ public static class Scenes
         }
 
         // The 3D strip, far below the model: five cards 1.6 apart on a strip scaled 720/1280 by Scale3DScroll, seen by an orthographic camera (size 4) at the screen's bottom (y 160).
-        GameObject strip = new GameObject("3DScroll", typeof(BoxCollider));
         strip.transform.position = new Vector3(0, -100, 0);
         strip.GetComponent<BoxCollider>().center = new Vector3(0, -3, 1);
         strip.GetComponent<BoxCollider>().size = new Vector3(4.5f, 1, 0.1f);
@@ -215,7 +217,6 @@ public static class Scenes
         ui.depth = 1;
         ui.clearFlags = CameraClearFlags.Depth;
         ui.cullingMask = 1 << 10;
-        ScrollMenager scroll = Get<ScrollMenager>(strip.transform, "ScrollHolder");
         Make(strip.transform, "ScrollHolder", typeof(Animator)).transform.localPosition = new Vector3(0, -3, 0);
         scroll.speed = 120;
         scroll.sizeOfSlider = 1;

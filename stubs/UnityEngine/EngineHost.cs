@@ -111,7 +111,6 @@ namespace UnityEngine
                             try { c.EngineFrame(); }
                             catch (Exception e) { Debug.LogException(e); }
                         }
-            Physics.RunTriggers();
             Coroutine.RunWaiting<WaitForEndOfFrame>();
             foreach (var d in pendingDestroys.ToArray())
                 if (d.due <= Time.time)
@@ -119,6 +118,8 @@ namespace UnityEngine
                     pendingDestroys.Remove(d);
                     Object.DestroyImmediate(d.obj);
                 }
+            // Physics steps before the next Update, as Unity's does: objects destroyed this frame take no trigger.
+            Physics.RunTriggers();
             foreach (var l in pendingLoads.ToArray())
             {
                 if (l.op.progress < 0.9f || !l.op.allowSceneActivation) { l.op.progress = 0.9f; continue; }
