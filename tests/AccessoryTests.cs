@@ -10,9 +10,6 @@ public class AccessoryTests
     // New design with a part chosen on the strip, its highlight over.
     static Game Start(string part = "DressTops")
     {
-        // The game's statics outlive a test's scene.
-        GlobalVariables.currentAccessories = null;
-        GlobalVariables.partToRefresh = null;
         Game game = new Game();
         game.Run("send ScriptsHolder ResetSelection", "send ScriptsHolder ShowMenu @Canvas/SelectModels", "frames 30", "send 3DScroll/ScrollHolder RefreshScroll " + part);
         game.Frames(120);

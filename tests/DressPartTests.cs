@@ -9,11 +9,9 @@ public class DressPartTests
     const string B = "Canvas/EditMaterialDress/Holder/ButtonsHolder/";
     const string Map = "Canvas/SelectModels/DressMap/Holder/";
 
-    // New design from the main menu, as its button does; the strip's statics start as in a fresh process.
+    // New design from the main menu, as its button does.
     static Game NewDesign()
     {
-        GlobalVariables.partToRefresh = GlobalVariables.partToRefreshLast = null;
-        GlobalVariables.clickedOnGUI = false;
         Game game = new Game();
         game.Run("send ScriptsHolder ResetSelection", "send ScriptsHolder ShowMenu @Canvas/SelectModels", "frames 8");
         return game;

@@ -1,6 +1,9 @@
 // Starts the game as the player does, in a persistent folder of its own, and drives it with the player's commands.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using Facebook.Unity;
 using UnityEngine;
 using Xunit;
@@ -11,9 +14,16 @@ public class Game : IDisposable
 {
     public readonly string dir;
 
+    // The game's statics as a new process has them, taken before any game code runs.
+    static readonly Dictionary<FieldInfo, object> start = typeof(GlobalVariables).GetFields(BindingFlags.Public | BindingFlags.Static).ToDictionary(f => f, f => f.GetValue(null));
+
     public Game(string persistentDir = null)
     {
         EngineHost.Reset();
+        foreach (FieldInfo f in start.Keys)
+        {
+            f.SetValue(null, start[f]);
+        }
         FB.LogOut();
         Input.TurnOnUserInteraction();
         dir = persistentDir ?? Path.Combine(Path.GetTempPath(), "dress-" + Guid.NewGuid().ToString("N"));
