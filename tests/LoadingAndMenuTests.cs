@@ -1,3 +1,6 @@
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -139,7 +142,7 @@ public class LoadingAndMenuTests
     }
 
     [Fact]
-    public void RussianLocalizesTheMenusAnUnshippedLanguageChangesNothingAndEnglishComesBack()
+    public void RussianLocalizesTheMenusAndEnglishComesBack()
     {
         using (Game game = new Game())
         {
@@ -152,14 +155,28 @@ public class LoadingAndMenuTests
             Assert.Equal("Войти", Game.Get<Text>("Canvas/MainMenu/LogIn/Text").text);
             Assert.Equal("FlagRussian", flag.sprite.name);
             Assert.Equal("Ваш дизайн сохранён.", lang.listOfMessages[5]);
-            game.Run("send ScriptsHolder ClickOnLanguage Germany");
-            Assert.Equal("Загрузить", load.text);
-            Assert.Equal("FlagRussian", flag.sprite.name);
-            Assert.DoesNotContain(EngineHost.log, l => l.Contains("Exception"));
             game.Run("send ScriptsHolder ClickOnLanguage UnitedKingdom");
             Assert.Equal("Load", load.text);
             Assert.Equal(lang.regularFont, load.font);
             Assert.Equal("FlagUnitedKingdom", flag.sprite.name);
+        }
+    }
+
+    [Fact]
+    public void EveryFlagInTheSettingsLoadsItsLanguageFile()
+    {
+        using (Game game = new Game())
+        {
+            LanguageManager lang = Game.Get<LanguageManager>("ScriptsHolder");
+            foreach (string flag in lang.dicDugmeJezik.Keys)
+            {
+                string[] entries = XElement.Load(Path.Combine(Application.dataPath, "Resources/XML/Language/Language" + lang.dicDugmeJezik[flag] + ".xml")).Elements("xml").Select(e => e.Value).ToArray();
+                game.Run("send ScriptsHolder ClickOnLanguage " + flag);
+                Assert.Equal(entries[0], Game.Get<Text>("Canvas/MainMenu/LoadBtn/Text").text);
+                Assert.Equal(entries[12], Game.Get<Text>("Canvas/GameSettings/SettingPanel/Title").text);
+                Assert.Equal(entries[17], lang.listOfMessages[5]);
+                Assert.Equal("Flag" + flag, Game.Get<Image>("Canvas/GameSettings/SettingPanel/LangBox/Language/Image").sprite.name);
+            }
         }
     }
 

@@ -124,14 +124,18 @@ public class SaveLoadTests
     }
 
     [Fact]
-    public void LanguageCleanUpWritesTheShippedLanguagesLessTheNonEnglishEntriesAndStopsAtTheFirstMissing()
+    public void LanguageCleanUpWritesEveryLanguageWithOnlyItsEnglishEntries()
     {
         using (Game game = new Game())
         {
             Parser.FixTranlations();
-            List<string> russian = XElement.Load(Path.Combine(Application.dataPath, "Resources/XML/Language/Language_rus.xml")).Elements("xml").Select(e => e.Value).ToList();
-            Assert.Equal(new[] { russian[1], russian[5], russian[6], russian[7], russian[12] }, XElement.Load(Path.Combine(game.dir, "Language_rus")).Elements().Take(5).Select(e => e.Value));
-            Assert.False(File.Exists(Path.Combine(game.dir, "Language_uk")));
+            string[] written = Directory.GetFiles(game.dir, "Language_*");
+            Assert.Equal(20, written.Length);
+            foreach (string file in written)
+            {
+                List<string> shipped = XElement.Load(Path.Combine(Application.dataPath, "Resources/XML/Language", Path.GetFileName(file) + ".xml")).Elements("xml").Select(e => e.Value).ToList();
+                Assert.Equal(new[] { shipped[1], shipped[5], shipped[6], shipped[7], shipped[12] }, XElement.Load(file).Elements().Select(e => e.Value));
+            }
         }
     }
 
