@@ -481,6 +481,9 @@ public class AccessoriesMenager : MonoBehaviour {
             newMat.SetTexture("_MainTex", matTmp.GetTexture("_MainTex"));
             newMat.SetTexture("_BumpMap", matTmp.GetTexture("_BumpMap"));
             newMat.SetTexture("_OcclusionMap", matTmp.GetTexture("_OcclusionMap"));
+            newMat.color = matTmp.color;
+            newMat.SetTexture("_DetailNormal", matTmp.GetTexture("_DetailNormal"));
+            newMat.SetTextureScale("_DetailNormal", matTmp.GetTextureScale("_DetailNormal"));
         }
         
         ShowMenuWhenIsInstantiated(fromSave,GlobalVariables.currentAccessories.isRhinestoneValue);

@@ -66,6 +66,7 @@ public class DressParts
     {
         refToDressMat = p;
         p.material = refToMaterial;
+        p.aoIntensity = aoIntensity;
         p.LoadTextures();
         p.removeDiffuse = false;
         p.removeNormal = false;

@@ -55,6 +55,8 @@ public class MaterialMenager : MonoBehaviour {
                     pattern.material.SetFloat("_OcclusionStrength", pattern.aoIntensity);
                     
                     pattern.material.SetTexture("_BumpMap", standardModel.GetTexture("_BumpMap"));
+                    pattern.material.SetTexture("_DetailNormal", standardModel.GetTexture("_DetailNormal"));
+                    pattern.material.SetTextureScale("_DetailNormal", standardModel.GetTextureScale("_DetailNormal"));
                     pattern.material.SetColor("_SpecColor", standardModel.GetColor("_SpecColor"));
                     pattern.material.SetFloat("_Glossiness", standardModel.GetFloat("_Glossiness"));
                     

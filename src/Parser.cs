@@ -919,6 +919,8 @@ public static class Parser
             GameObject.Find("ScriptsHolder").GetComponent<AccessoriesMenager>().InstantiateCurrentAccessoriesForPlaceing(true, false);
             GlobalVariables.currentAccessories.refToModel.transform.localPosition = modelInstatiate.position;
             GlobalVariables.currentAccessories.refToModel.transform.localEulerAngles = modelInstatiate.localEulerAngles;
+            GlobalVariables.currentAccessories.SetLastPosition();
+            GlobalVariables.currentAccessories.SetLastGlobalRotation();
         }
         GlobalVariables.currentAccessories = null;
         float dressRotationY = float.Parse(partOfDress.Attribute("Rotation").Value, CultureInfo.InvariantCulture);

@@ -36,6 +36,8 @@ public class Sleeve : DressParts
                 Transform mirrored = GlobalVariables.currentAccessories.refToModel.transform;
                 mirrored.localPosition = new Vector3(-pos.x, pos.y, pos.z);
                 mirrored.localRotation = new Quaternion(rot.x, -rot.y, -rot.z, rot.w);
+                GlobalVariables.currentAccessories.SetLastPosition();
+                GlobalVariables.currentAccessories.SetLastGlobalRotation();
             }
         }
 

@@ -131,9 +131,14 @@ public class AccessoryTests
         using (Game game = Start("DressBelts"))
         {
             Accessories first = Place(game, "Ribbons", 0);
+            game.Run("send 3DScroll/ScrollHolder RefreshScroll RedColor", "frames 5", "tap 3DScroll/ScrollHolder/DressPart_2", "frames 60");
             game.Run("send ScriptsHolder CopyCurrentAccessory", "frames 120");
             Accessories copy = GlobalVariables.currentAccessories;
             Assert.Equal("RibbonRose_1", copy.refToModel.name);
+            Material source = Model(first).GetComponent<MeshRenderer>().sharedMaterial, copied = Model(copy).GetComponent<MeshRenderer>().sharedMaterial;
+            Assert.Equal(GlobalVariables.listOfColors[2].color, copied.color);
+            Assert.Equal("DetailSatin", copied.GetTexture("_DetailNormal").name);
+            Assert.Equal(source.GetTextureScale("_DetailNormal"), copied.GetTextureScale("_DetailNormal"));
             Assert.Equal(0.042f, Vector3.Distance(first.refToModel.transform.position, copy.refToModel.transform.position), 2);
             Place(game, "Ribbons", 0, first.refToModel.transform.position.x > copy.refToModel.transform.position.x ? 0.042f : -0.042f);
             game.Run("send ScriptsHolder NextAccessories", "frames 120", "send ScriptsHolder CopyCurrentAccessory");
@@ -141,6 +146,21 @@ public class AccessoryTests
             Assert.Equal(3, GlobalVariables.dress.dicOfAccessories.Count);
             Assert.Equal(Game.Get<LanguageManager>("ScriptsHolder").noSpaceAroundMess, Game.Get<Text>("Canvas/Popup/Holder/Background/Image/Message").text);
             Assert.NotEmpty(Game.Get<Text>("Canvas/Popup/Holder/Background/Image/Message").text);
+        }
+    }
+
+    [Fact]
+    public void APartWithAPlacedRibbonsLookTakesItsTexturesAndDetail()
+    {
+        using (Game game = Start())
+        {
+            Accessories ribbon = Place(game, "Ribbons", 0);
+            game.Run("send 3DScroll/ScrollHolder RefreshScroll DressTops", "frames 5", "tap 3DScroll/ScrollHolder/DressPart_1", "frames 60");
+            Material ribbonMat = Model(ribbon).GetComponent<MeshRenderer>().sharedMaterial, top = GlobalVariables.dress.dressTop.refToMaterial;
+            Assert.Equal("TopB", GlobalVariables.dress.dressTop.name);
+            Assert.Same(ribbonMat.GetTexture("_BumpMap"), top.GetTexture("_BumpMap"));
+            Assert.Same(ribbonMat.GetTexture("_DetailNormal"), top.GetTexture("_DetailNormal"));
+            Assert.Equal(ribbonMat.GetTextureScale("_DetailNormal"), top.GetTextureScale("_DetailNormal"));
         }
     }
 
@@ -267,6 +287,8 @@ public class AccessoryTests
             Assert.Equal(new Vector3(-p.x, p.y, p.z), mirrored.refToModel.transform.localPosition);
             Assert.True(Quaternion.Angle(new Quaternion(r.x, -r.y, -r.z, r.w), mirrored.refToModel.transform.localRotation) < 0.1f);
             Assert.Equal(330f, Model(mirrored).localEulerAngles.z, 1);
+            Assert.Equal(mirrored.refToModel.transform.localPosition, mirrored.position);
+            Assert.True(Quaternion.Angle(mirrored.refToModel.transform.rotation, mirrored.rotationForLerping) < 0.1f);
             Assert.Same(acc, GlobalVariables.currentAccessories);
             Assert.Equal("DressLeftSleeves", GlobalVariables.typeOfDressPart);
         }

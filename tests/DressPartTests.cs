@@ -204,6 +204,7 @@ public class DressPartTests
             Assert.Equal("1", Game.Get<Text>(B + "Pattern/ImageMask/ID").text);
             Assert.Empty(materials.listForGenerateTextures);
             Assert.NotNull(Mat("DressTops/TopA").mainTexture);
+            Assert.Equal(GlobalVariables.dress.dressTop.aoIntensity, Mat("DressTops/TopA").GetFloat("_OcclusionStrength"));
 
             Game.Get<Slider>("Canvas/EditMaterialDress/Holder/Slider").value = 4;
             game.Frames(5);

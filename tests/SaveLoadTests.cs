@@ -93,7 +93,8 @@ public class SaveLoadTests
             Assert.Equal(new[] { "DressTops", "DressBelts" }, dress.lisOfAccessories.Select(a => a.placedOnDressPart));
             Transform ribbon = dress.lisOfAccessories[0].refToModel.transform;
             Assert.Equal("Ribbons", ribbon.parent.name);
-            Assert.Equal(new Vector3(0, 0.07f, 0.1f), ribbon.localPosition);
+            Assert.Equal(new Vector3(-8.742277E-09f, 0.15524954f, 0.1015f), ribbon.localPosition);
+            Assert.Equal(ribbon.localPosition, dress.lisOfAccessories[0].position);
             Assert.Equal(3, ribbon.Find("Model").localScale.x);
             Assert.Equal(180, Game.Find("3dScene/Model/RotationHolder").transform.localEulerAngles.y, 2);
         }
