@@ -8,12 +8,6 @@ namespace UnityEngine
     {
         readonly string className;
 
-        public AndroidJavaObject(string className, params object[] args)
-        {
-            this.className = className;
-            Record("<init>", args);
-        }
-
         // Prints "Android: <class>.<method>(<args>)", strings in quotes; a field read has no brackets.
         void Record(string member, object[] args)
         {
@@ -45,10 +39,6 @@ namespace UnityEngine
         }
 
         public void Call(string methodName, params object[] args) { Record(methodName, args); }
-        public T Call<T>(string methodName, params object[] args) { Record(methodName, args); return Answer<T>(methodName + "()"); }
-        public void CallStatic(string methodName, params object[] args) { Record(methodName, args); }
-        public T CallStatic<T>(string methodName, params object[] args) { Record(methodName, args); return Answer<T>(methodName + "()"); }
-        public T Get<T>(string fieldName) { Record(fieldName, null); return Answer<T>(fieldName); }
         public T GetStatic<T>(string fieldName) { Record(fieldName, null); return Answer<T>(fieldName); }
 
         public void Dispose()

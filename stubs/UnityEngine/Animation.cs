@@ -44,15 +44,11 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value) { Set(name, AnimatorControllerParameterType.Bool, value ? 1f : 0f); }
         public bool GetBool(string name) { return Get(name) != 0f; }
-        public void SetFloat(string name, float value) { Set(name, AnimatorControllerParameterType.Float, value); }
         public float GetFloat(string name) { return Get(name); }
-        public void SetInteger(string name, int value) { Set(name, AnimatorControllerParameterType.Int, value); }
         public int GetInteger(string name) { return (int)Get(name); }
         public void SetTrigger(string name) { Set(name, AnimatorControllerParameterType.Trigger, 1f); }
         public void ResetTrigger(string name) { Set(name, AnimatorControllerParameterType.Trigger, 0f); }
     }
-
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 
     public struct Keyframe
     {
@@ -73,17 +69,6 @@ namespace UnityEngine
         public AnimationCurve(params Keyframe[] keys)
         {
             this.keys = keys;
-        }
-
-        public int AddKey(float time, float value)
-        {
-            List<Keyframe> list = new List<Keyframe>(keys);
-            int i = 0;
-            while (i < list.Count && list[i].time < time)
-                i++;
-            list.Insert(i, new Keyframe(time, value));
-            keys = list.ToArray();
-            return i;
         }
 
         public float Evaluate(float time)
@@ -113,7 +98,6 @@ namespace UnityEngine
 
         internal readonly List<Binding> curves = new List<Binding>();
         public bool legacy;
-        public WrapMode wrapMode;
 
         public float length
         {
@@ -161,9 +145,7 @@ namespace UnityEngine
         public AnimationClip clip;
         public float time;
         public float speed = 1f;
-        public float weight;
         public bool enabled;
-        public WrapMode wrapMode;
 
         public float length { get { return clip.length; } }
 
@@ -180,8 +162,6 @@ namespace UnityEngine
 
         internal float SampleTime()
         {
-            if (wrapMode == WrapMode.Loop)
-                return time - Mathf.Floor(time / length) * length;
             return Mathf.Clamp(time, 0f, length);
         }
     }
@@ -189,7 +169,6 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         List<AnimationState> states = new List<AnimationState>();
-        public AnimationClip clip;
 
         // Each copy plays its own states.
         internal override Object EngineClone()
@@ -204,17 +183,10 @@ namespace UnityEngine
             get { return states.Find(s => s.name == name); }
         }
 
-        public bool isPlaying
-        {
-            get { return states.Exists(s => s.enabled); }
-        }
-
         public void AddClip(AnimationClip clip, string newName)
         {
             states.RemoveAll(s => s.name == newName);
-            states.Add(new AnimationState { name = newName, clip = clip, wrapMode = clip.wrapMode });
-            if (this.clip == null)
-                this.clip = clip;
+            states.Add(new AnimationState { name = newName, clip = clip });
         }
 
         // As Unity: the other states stop and rewind; the played one keeps its time.
@@ -227,20 +199,13 @@ namespace UnityEngine
                 if (s != state)
                     Stop(s);
             state.enabled = true;
-            state.weight = 1f;
             return true;
         }
 
         static void Stop(AnimationState s)
         {
             s.enabled = false;
-            s.weight = 0f;
             s.time = 0f;
-        }
-
-        public void Stop()
-        {
-            states.ForEach(Stop);
         }
 
         public void Stop(string name)
@@ -248,13 +213,6 @@ namespace UnityEngine
             AnimationState s = this[name];
             if (s != null)
                 Stop(s);
-        }
-
-        public void Sample()
-        {
-            foreach (AnimationState s in states)
-                if (s.enabled)
-                    s.clip.SampleAnimation(transform, s.SampleTime());
         }
 
         internal override void EngineFrame()
@@ -265,7 +223,7 @@ namespace UnityEngine
                     continue;
                 s.time += Time.deltaTime * s.speed;
                 s.clip.SampleAnimation(transform, s.SampleTime());
-                if ((s.wrapMode == WrapMode.Once || s.wrapMode == WrapMode.Default) && (s.time > s.length || s.time < 0f))
+                if (s.time > s.length || s.time < 0f)
                     Stop(s);
             }
         }

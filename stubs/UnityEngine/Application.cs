@@ -1,11 +1,9 @@
-// Stands in for Unity's engine: Application, RuntimePlatform and UnityEngine.SceneManagement (scenes built by EngineHost's registry).
+// Stands in for Unity's engine: Application and UnityEngine.SceneManagement (scenes built by EngineHost's registry).
 using System;
 using System.IO;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor = 0, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-
     public static class Application
     {
         internal static string m_dataPath = AppContext.BaseDirectory.TrimEnd('/', '\\');
@@ -13,19 +11,13 @@ namespace UnityEngine
 
         public static string dataPath => m_dataPath;
         public static string persistentDataPath { get { Directory.CreateDirectory(m_persistentDataPath); return m_persistentDataPath; } }
-        public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static bool isMobilePlatform => true;
         public static int targetFrameRate { get; set; } = -1;
         public static string loadedLevelName => SceneManagement.SceneManager.GetActiveScene().name;
-        public static int loadedLevel => SceneManagement.SceneManager.GetActiveScene().buildIndex;
 
         public static AsyncOperation LoadLevelAsync(int index) => SceneManagement.SceneManager.LoadSceneAsync(index);
         public static AsyncOperation LoadLevelAsync(string name) => SceneManagement.SceneManager.LoadSceneAsync(name);
-        public static void LoadLevel(int index) => SceneManagement.SceneManager.LoadScene(index);
-        public static void LoadLevel(string name) => SceneManagement.SceneManager.LoadScene(name);
 
         public static void OpenURL(string url) => EngineHost.NativeCall("Application.OpenURL " + url);
-        public static void Quit() => EngineHost.NativeCall("Application.Quit");
     }
 }
 
@@ -34,16 +26,11 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
-        public bool isLoaded => buildIndex >= 0;
     }
 
     public static class SceneManager
     {
-        public static Scene GetActiveScene() => new Scene { name = EngineHost.loadedName, buildIndex = EngineHost.loadedIndex };
-
-        public static void LoadScene(int sceneBuildIndex) => LoadSceneAsync(sceneBuildIndex);
-        public static void LoadScene(string sceneName) => LoadSceneAsync(sceneName);
+        public static Scene GetActiveScene() => new Scene { name = EngineHost.loadedName };
 
         // Loads at the end of the current frame, as Unity loads in the following frame.
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)

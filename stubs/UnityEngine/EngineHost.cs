@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         internal static readonly Dictionary<int, (string name, Action build)> scenes = new Dictionary<int, (string, Action)>();
         internal static string loadedName = "";
-        internal static int loadedIndex = -1;
         internal static bool building;
         internal static readonly List<(Object obj, float due)> pendingDestroys = new List<(Object, float)>();
         internal static readonly List<(AsyncOperation op, int index)> pendingLoads = new List<(AsyncOperation, int)>();
@@ -30,7 +29,6 @@ namespace UnityEngine
         {
             foreach (GameObject go in GameObject.all.ToArray())
                 if (go.transform.parent is null && !go.keepOnLoad && !go.destroyed) go.DestroyTree();
-            loadedIndex = buildIndex;
             loadedName = scenes[buildIndex].name;
             building = true;
             try { scenes[buildIndex].build(); }
@@ -45,7 +43,7 @@ namespace UnityEngine
             Console.WriteLine(line);
         }
 
-        public static Vector3 mousePosition { get => Input.mouse; set => Input.mouse = value; }
+        public static Vector3 mousePosition { set => Input.mouse = value; }
 
         public static void SetMouseButton(int button, bool down)
         {
@@ -67,8 +65,6 @@ namespace UnityEngine
                 }
             return null;
         }
-
-        public static List<GameObject> Roots() => GameObject.all.FindAll(go => go.transform.parent is null);
 
         static List<MonoBehaviour> Behaviours()
         {
@@ -102,7 +98,6 @@ namespace UnityEngine
             MonoBehaviour.RunInvokes();
             Send(Behaviours(), "LateUpdate");
             Send(Behaviours(), "FixedUpdate");
-            Coroutine.RunWaiting<WaitForFixedUpdate>();
             foreach (GameObject go in GameObject.all.ToArray())
                 if (go.activeInHierarchy)
                     foreach (Component c in go.components.ToArray())
@@ -122,7 +117,7 @@ namespace UnityEngine
             Physics.RunTriggers();
             foreach (var l in pendingLoads.ToArray())
             {
-                if (l.op.progress < 0.9f || !l.op.allowSceneActivation) { l.op.progress = 0.9f; continue; }
+                if (l.op.progress < 0.9f) { l.op.progress = 0.9f; continue; }
                 pendingLoads.Remove(l);
                 LoadScene(l.index);
                 l.op.progress = 1f;
@@ -151,7 +146,6 @@ namespace UnityEngine
             Time.frameCount = 0;
             Time.timeScale = 1f;
             loadedName = "";
-            loadedIndex = -1;
         }
     }
 }

@@ -61,8 +61,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static void print(object message) => Debug.Log(message);
-
         public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
         public Coroutine StartCoroutine(string methodName, object value)
         {
@@ -95,15 +93,6 @@ namespace UnityEngine
             foreach (Coroutine c in Coroutine.running.ToArray())
                 if (c.owner == this && c.methodName == methodName) c.Stop();
         }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in Coroutine.running.ToArray())
-                if (c.owner == this && c.routine == routine) c.Stop();
-        }
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine.owner == this) routine.Stop();
-        }
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in Coroutine.running.ToArray())
@@ -122,7 +111,6 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) => invocations.Add(new Invocation { owner = this, method = methodName, due = Time.time + time });
         public void CancelInvoke() => invocations.RemoveAll(i => ReferenceEquals(i.owner, this));
         public void CancelInvoke(string methodName) => invocations.RemoveAll(i => ReferenceEquals(i.owner, this) && i.method == methodName);
-        public bool IsInvoking(string methodName) => invocations.Exists(i => ReferenceEquals(i.owner, this) && i.method == methodName);
 
         internal static void RunInvokes()
         {
@@ -158,7 +146,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public sealed class Coroutine : YieldInstruction
     {
@@ -223,7 +210,7 @@ namespace UnityEngine
             {
                 if (c.done || Time.frameCount < c.resumeFrame) continue;
                 object w = c.wait;
-                if (w is WaitForEndOfFrame || w is WaitForFixedUpdate || w is Coroutine) continue;
+                if (w is WaitForEndOfFrame || w is Coroutine) continue;
                 if (w is WaitForSeconds && Time.time < c.resumeAt) continue;
                 if (w != null && !(w is WaitForSeconds) && !IsDone(w)) continue;
                 c.Step();
@@ -241,7 +228,5 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
     }
 }
