@@ -105,8 +105,6 @@ public static class Player
                 return Send(a[1], a[2], a.Length > 3 ? string.Join(" ", a.Skip(3)) : null);
             case "show":
                 return Show(rest);
-            case "quit":
-                return "";
         }
         return "error: unknown command " + a[0];
     }

@@ -185,8 +185,6 @@ public static class Scenes
             model.GetComponent<MeshRenderer>().sharedMaterial = Mat(name);
             model.GetComponent<BoxCollider>().size = new Vector3(0.01f, 0.01f, 0.004f);
             model.GetComponent<BoxCollider>().isTrigger = true;
-            model.GetComponent<Rigidbody>().isKinematic = true;
-            model.GetComponent<Rigidbody>().useGravity = false;
             Get<MeshFilter>(scene, "Model/ThumbDecorations/" + name).sharedMesh = MeshNamed(name);
         }
         Make(scene, "Model/Decorations").SetActive(false);
@@ -214,8 +212,6 @@ public static class Scenes
         ui.transform.localPosition = new Vector3(0, 0, -10);
         ui.orthographic = true;
         ui.orthographicSize = 4;
-        ui.depth = 1;
-        ui.clearFlags = CameraClearFlags.Depth;
         ui.cullingMask = 1 << 10;
         Make(strip.transform, "ScrollHolder", typeof(Animator)).transform.localPosition = new Vector3(0, -3, 0);
         scroll.speed = 120;

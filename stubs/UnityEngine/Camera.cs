@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     [Flags]
     public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2, MotionVectors = 4 }
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
 
     public class Camera : Behaviour
     {
@@ -17,10 +16,8 @@ namespace UnityEngine
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
-        public float depth;
         public int cullingMask = -1;
         public DepthTextureMode depthTextureMode;
-        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 
         public float aspect { get => m_aspect > 0 ? m_aspect : (float)Screen.width / Screen.height; set => m_aspect = value; }

@@ -110,8 +110,6 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public bool isKinematic;
-        public bool useGravity = true;
     }
 
     public static class Physics
