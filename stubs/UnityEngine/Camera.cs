@@ -5,12 +5,10 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     [Flags]
-    public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2, MotionVectors = 4 }
+    public enum DepthTextureMode { None = 0, Depth = 1 }
 
     public class Camera : Behaviour
     {
-        float m_aspect = -1f;
-
         public bool orthographic;
         public float orthographicSize = 5f;
         public float fieldOfView = 60f;
@@ -18,18 +16,8 @@ namespace UnityEngine
         public float farClipPlane = 1000f;
         public int cullingMask = -1;
         public DepthTextureMode depthTextureMode;
-        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 
-        public float aspect { get => m_aspect > 0 ? m_aspect : (float)Screen.width / Screen.height; set => m_aspect = value; }
-
-        public static Camera main
-        {
-            get
-            {
-                foreach (Camera c in allCameras) if (c.tag == "MainCamera") return c;
-                return null;
-            }
-        }
+        public float aspect => (float)Screen.width / Screen.height;
 
         public static Camera[] allCameras
         {

@@ -11,7 +11,6 @@ namespace UnityEngine
         public GameObject gameObject => m_go;
         public Transform transform => m_go.transform;
         public override string name { get => m_go.name; set => m_go.name = value; }
-        public string tag { get => m_go.tag; set => m_go.tag = value; }
 
         // Called by the frame loop after LateUpdate for each component of an active object (Behaviours only when enabled).
         internal virtual void EngineFrame() { }
@@ -20,16 +19,7 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => m_go.GetComponent(type);
         public T GetComponent<T>() => m_go.GetComponent<T>();
-        public T[] GetComponents<T>() => m_go.GetComponents<T>();
-        public T GetComponentInChildren<T>() => m_go.GetComponentInChildren<T>();
-        public T GetComponentInChildren<T>(bool includeInactive) => m_go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => m_go.GetComponentsInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => m_go.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => m_go.GetComponentInParent<T>();
-
-        public void SendMessage(string methodName) => m_go.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => m_go.SendMessage(methodName, value);
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => m_go.SendMessage(methodName, value, options);
     }
 
     public class Behaviour : Component

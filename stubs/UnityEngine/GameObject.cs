@@ -15,7 +15,6 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, Type.EmptyTypes) { }
         public GameObject(string name, params Type[] components)
         {
@@ -74,8 +73,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type req in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (req != null && GetComponent(req) is null) AddComponent(req);
+                if (r.m_Type0 != null && GetComponent(r.m_Type0) is null) AddComponent(r.m_Type0);
             if (typeof(Transform).IsAssignableFrom(type))
             {
                 if (type == typeof(RectTransform) && !(m_transform is RectTransform)) ToRectTransform();
@@ -140,19 +138,6 @@ namespace UnityEngine
                     foreach (Component c in t.gameObject.components) if (c is T x) list.Add(x);
             return list.ToArray();
         }
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            T[] a = GetComponentsInChildren<T>(includeInactive);
-            return a.Length > 0 ? a[0] : default(T);
-        }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = m_transform; t != null; t = t.parent)
-                if (t.gameObject.activeInHierarchy)
-                    foreach (Component c in t.gameObject.components) if (c is T x) return x;
-            return default(T);
-        }
 
         public static GameObject Find(string name)
         {
@@ -171,28 +156,9 @@ namespace UnityEngine
             return !rooted || t is null;
         }
 
-
-        public static GameObject FindWithTag(string tag)
-        {
-            GameObject[] a = FindGameObjectsWithTag(tag);
-            return a.Length > 0 ? a[0] : null;
-        }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return all.FindAll(go => go.activeInHierarchy && go.tag == tag).ToArray();
         }
-
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            bool found = false;
-            foreach (Component c in components.ToArray())
-                if (c is MonoBehaviour mb) found |= mb.Message(methodName, value);
-            if (!found && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
     }
-
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }

@@ -18,17 +18,12 @@ namespace UnityEngine.UI
     {
         public string text = "";
         public Font font;
-        public int fontSize = 14;
     }
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-
         public Sprite sprite;
-        public Type type;
         public float fillAmount = 1f;
-        public bool preserveAspect;
     }
 
     public class Selectable : UIBehaviour
@@ -38,16 +33,11 @@ namespace UnityEngine.UI
 
     public class Button : Selectable
     {
-        public class ButtonClickedEvent : UnityEvent
-        {
-        }
-
-        public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
 
     public class Slider : Selectable
     {
-        public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
+        public enum Direction { LeftToRight, BottomToTop, TopToBottom }
 
         public class SliderEvent : UnityEvent<float>
         {
@@ -113,19 +103,9 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
-        public class OnChangeEvent : UnityEvent<string>
-        {
-        }
-
-        public class SubmitEvent : UnityEvent<string>
-        {
-        }
-
         string current = "";
         public Text textComponent;
         public Graphic placeholder;
-        public OnChangeEvent onValueChanged = new OnChangeEvent();
-        public SubmitEvent onEndEdit = new SubmitEvent();
 
         // As Unity: the label shows the text.
         public string text
@@ -139,7 +119,6 @@ namespace UnityEngine.UI
                 current = value;
                 if (textComponent != null)
                     textComponent.text = value;
-                onValueChanged.Invoke(value);
             }
         }
     }
