@@ -19,9 +19,7 @@ namespace UnityEngine
         readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
         readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        readonly Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
         readonly Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
-        readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
         readonly HashSet<string> keywords = new HashSet<string>();
 
         public Material(Shader shader)
@@ -41,9 +39,7 @@ namespace UnityEngine
             Copy(mat.textures, textures);
             Copy(mat.colors, colors);
             Copy(mat.floats, floats);
-            Copy(mat.vectors, vectors);
             Copy(mat.scales, scales);
-            Copy(mat.offsets, offsets);
             keywords.Clear();
             keywords.UnionWith(mat.keywords);
         }
@@ -62,11 +58,10 @@ namespace UnityEngine
 
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-        public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
 
         public bool HasProperty(string name)
         {
-            return textures.ContainsKey(name) || colors.ContainsKey(name) || floats.ContainsKey(name) || vectors.ContainsKey(name);
+            return textures.ContainsKey(name) || colors.ContainsKey(name) || floats.ContainsKey(name);
         }
 
         static T Get<T>(Dictionary<string, T> d, string name, T def)
@@ -81,13 +76,8 @@ namespace UnityEngine
         public Color GetColor(string name) { return Get(colors, name, name == "_Color" ? Color.white : new Color(0, 0, 0, 0)); }
         public void SetFloat(string name, float value) { floats[name] = value; }
         public float GetFloat(string name) { return Get(floats, name, 0f); }
-        public void SetVector(string name, Vector4 value) { vectors[name] = value; }
-        public Vector4 GetVector(string name) { return Get(vectors, name, new Vector4(0, 0, 0, 0)); }
         public void SetTextureScale(string name, Vector2 value) { scales[name] = value; }
         public Vector2 GetTextureScale(string name) { return Get(scales, name, new Vector2(1, 1)); }
-        public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
-        public Vector2 GetTextureOffset(string name) { return Get(offsets, name, new Vector2(0, 0)); }
         public void EnableKeyword(string keyword) { keywords.Add(keyword); }
-        public void DisableKeyword(string keyword) { keywords.Remove(keyword); }
     }
 }

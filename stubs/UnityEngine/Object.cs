@@ -45,28 +45,8 @@ namespace UnityEngine
                         if (type.IsInstanceOfType(c)) return c;
             return null;
         }
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object o = Instantiate(original);
-            Transform t = (o as GameObject)?.transform ?? (o as Component)?.transform;
-            t.position = position;
-            t.rotation = rotation;
-            return o;
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            Object o = Instantiate(original);
-            Transform t = (o as GameObject)?.transform ?? (o as Component)?.transform;
-            t.SetParent(parent, false);
-            return o;
-        }
 
         public static Object Instantiate(Object original)
         {
@@ -153,7 +133,6 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
         public override string ToString() => name + " (" + GetType().FullName + ")";
     }
 }

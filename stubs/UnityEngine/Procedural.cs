@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ProceduralProcessorUsage { Unsupported, One, Half, All }
+    public enum ProceduralProcessorUsage { All }
 
     public class ProceduralTexture : Texture
     {
@@ -38,7 +38,6 @@ namespace UnityEngine
             inputTexture = value;
         }
 
-        public Texture2D GetProceduralTexture(string inputName) { return (Texture2D)Get(inputName); }
         public void SetProceduralFloat(string inputName, float value) { inputs[inputName] = value; }
         public float GetProceduralFloat(string inputName) { return (float)(Get(inputName) ?? 0f); }
         public void SetProceduralColor(string inputName, Color value) { inputs[inputName] = value; }
@@ -54,11 +53,6 @@ namespace UnityEngine
         public void RebuildTextures()
         {
             generated = new ProceduralTexture(name + "_diffuse", inputTexture);
-        }
-
-        public void RebuildTexturesImmediately()
-        {
-            RebuildTextures();
         }
 
         public Texture[] GetGeneratedTextures()

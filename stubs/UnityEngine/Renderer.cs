@@ -49,25 +49,11 @@ namespace UnityEngine
                     }
                 return sharedMaterials;
             }
-            set { sharedMaterials = value; }
         }
 
         public Material material
         {
             get { return shared.Length > 0 ? materials[0] : null; }
-            set { sharedMaterial = value; }
-        }
-
-        public Bounds bounds
-        {
-            get
-            {
-                MeshFilter filter = GetComponent<MeshFilter>();
-                if (filter == null || filter.sharedMesh == null)
-                    return new Bounds(transform.position, Vector3.zero);
-                Bounds b = filter.sharedMesh.bounds;
-                return new Bounds(transform.TransformPoint(b.center), Vector3.Scale(b.size, transform.lossyScale));
-            }
         }
     }
 
@@ -78,33 +64,15 @@ namespace UnityEngine
     public class MeshFilter : Component
     {
         public Mesh sharedMesh;
-        public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
     }
 
     public class Mesh : Object
     {
-        public Vector3[] vertices = new Vector3[0];
-        public int[] triangles = new int[0];
-        public Bounds bounds;
-
-        public void RecalculateBounds()
-        {
-            if (vertices.Length == 0)
-            {
-                bounds = new Bounds();
-                return;
-            }
-            Bounds b = new Bounds(vertices[0], Vector3.zero);
-            foreach (Vector3 v in vertices)
-                b.Encapsulate(v);
-            bounds = b;
-        }
     }
 
     public class LineRenderer : Renderer
     {
         Vector3[] positions = new Vector3[0];
-        public bool useWorldSpace = true;
 
         public int positionCount
         {

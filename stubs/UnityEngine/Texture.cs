@@ -4,22 +4,16 @@ using BigGustave;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-    public enum TextureWrapMode { Repeat, Clamp }
-    public enum FilterMode { Point, Bilinear, Trilinear }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
     public class Texture : Object
     {
         internal Color32[] pixels = new Color32[0];
         public int width { get; protected set; }
         public int height { get; protected set; }
-        public TextureWrapMode wrapMode;
-        public FilterMode filterMode = FilterMode.Bilinear;
 
         int Wrap(int v, int size)
         {
-            if (wrapMode == TextureWrapMode.Clamp)
-                return v < 0 ? 0 : (v >= size ? size - 1 : v);
             return ((v % size) + size) % size;
         }
 
@@ -65,21 +59,6 @@ namespace UnityEngine
             if (format == TextureFormat.RGB24)
                 SetPixels32(pixels);
             return true;
-        }
-
-        public Color GetPixel(int x, int y)
-        {
-            return Pixel(x, y);
-        }
-
-        public Color GetPixelBilinear(float u, float v)
-        {
-            float x = u * width - 0.5f, y = v * height - 0.5f;
-            int x0 = Mathf.FloorToInt(x), y0 = Mathf.FloorToInt(y);
-            float fx = x - x0, fy = y - y0;
-            Color bottom = Color.Lerp(Pixel(x0, y0), Pixel(x0 + 1, y0), fx);
-            Color top = Color.Lerp(Pixel(x0, y0 + 1), Pixel(x0 + 1, y0 + 1), fx);
-            return Color.Lerp(bottom, top, fy);
         }
 
         public void SetPixel(int x, int y, Color color)
@@ -169,15 +148,11 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
             Sprite s = new Sprite();
             s.texture = texture;
-            s.rect = rect;
-            s.pivot = pivot;
             return s;
         }
     }

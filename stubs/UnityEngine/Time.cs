@@ -4,11 +4,8 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => 1f / 60f * timeScale;
-        public static float unscaledDeltaTime => 1f / 60f;
-        public static float fixedDeltaTime { get; set; } = 1f / 60f;
         public static float timeScale { get; set; } = 1f;
         public static float time { get; internal set; }
-        public static float realtimeSinceStartup => time;
         public static int frameCount { get; internal set; }
     }
 
@@ -16,7 +13,6 @@ namespace UnityEngine
     {
         public static int width => 720;
         public static int height => 1280;
-        public static float dpi => 320f;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
     }
 

@@ -32,15 +32,12 @@ namespace UnityEngine
         public Vector3 lossyScale => m_parent is null ? localScale : Vector3.Scale(m_parent.lossyScale, localScale);
 
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-        public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
-        public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
 
         public Vector3 TransformPoint(Vector3 p)
         {
             Vector3 q = localPosition + localRotation * Vector3.Scale(localScale, p);
             return m_parent is null ? q : m_parent.TransformPoint(q);
         }
-        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 q = m_parent is null ? p : m_parent.InverseTransformPoint(p);
@@ -82,7 +79,6 @@ namespace UnityEngine
             Vector3 d = worldPosition - position;
             if (d.sqrMagnitude > 0) rotation = Quaternion.LookRotation(d, worldUp);
         }
-        public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
 
         public Transform parent { get => m_parent; set => SetParent(value, true); }
         public Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
@@ -108,14 +104,6 @@ namespace UnityEngine
                 localScale = p is null ? scale : Div(scale, p.lossyScale);
             }
             gameObject.AfterActivityChange(wasActive);
-        }
-
-        public int GetSiblingIndex() => m_parent is null ? GameObject.all.IndexOf(gameObject) : m_parent.children.IndexOf(this);
-        public void SetSiblingIndex(int index)
-        {
-            if (m_parent is null) return;
-            m_parent.children.Remove(this);
-            m_parent.children.Insert(Mathf.Clamp(index, 0, m_parent.children.Count), this);
         }
 
         // A direct child by name, or a path of names through children; inactive ones too.

@@ -57,21 +57,6 @@ namespace UnityEngine
             }
         }
 
-        public string text
-        {
-            get { return System.Text.Encoding.UTF8.GetString(bytes); }
-        }
-
-        public Texture2D texture
-        {
-            get
-            {
-                Texture2D t = new Texture2D(2, 2);
-                LoadImageIntoTexture(t);
-                return t;
-            }
-        }
-
         public void LoadImageIntoTexture(Texture2D texture)
         {
             texture.LoadImage(bytes);
@@ -86,11 +71,9 @@ namespace UnityEngine
     {
         readonly Dictionary<string, string> fieldValues = new Dictionary<string, string>();
         readonly Dictionary<string, byte[]> binary = new Dictionary<string, byte[]>();
-        readonly Dictionary<string, string> names = new Dictionary<string, string>();
 
         public IReadOnlyDictionary<string, string> fields { get { return fieldValues; } }
         public IReadOnlyDictionary<string, byte[]> binaryData { get { return binary; } }
-        public IReadOnlyDictionary<string, string> fileNames { get { return names; } }
 
         public void AddField(string fieldName, string value)
         {
@@ -100,7 +83,6 @@ namespace UnityEngine
         public void AddBinaryData(string fieldName, byte[] contents, string fileName)
         {
             binary[fieldName] = contents;
-            names[fieldName] = fileName;
         }
     }
 }
