@@ -289,8 +289,8 @@ public class LanguageManager : MonoBehaviour {
         Font font = GetFont(dicDugmeJezik[lan]);
 
         SetStringToText(load, loadObj, font);
-        SetStringToText(logIn, logInLogOutObj, font);
-        SetStringToText(logIn, logInLogOut1Obj, font);
+        SetStringToText(PlayerPrefs.GetString("FacebookLoged") == "true" ? logOut : logIn, logInLogOutObj, font);
+        SetStringToText(PlayerPrefs.GetString("FacebookLoged") == "true" ? logOut : logIn, logInLogOut1Obj, font);
         SetStringToText(loadDressDesign, loadDressDesignObj, font);
         SetStringToText(share, shareObj, font);
         SetStringToText(rateApp, rateAppObj, font);

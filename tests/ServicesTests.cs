@@ -125,6 +125,21 @@ public class ServicesTests
     }
 
     [Fact]
+    public void ALanguageChangeWhileLoggedInKeepsTheLogOutLabelSoTheNextPressLogsOut()
+    {
+        using (Game game = new Game())
+        {
+            game.Run("send ScriptsHolder UserLogin", "send ScriptsHolder ClickOnLanguage Russian");
+            string logOut = Game.Get<LanguageManager>("ScriptsHolder").logOut;
+            Assert.NotEqual("Log out", logOut);
+            Assert.Equal(logOut, Say("Canvas/MainMenu/LogIn/Text"));
+            Assert.Equal(logOut, Say("Canvas/GameSettings/SettingPanel/LogIn/Text"));
+            game.Run("send ScriptsHolder UserLogin");
+            Assert.False(FB.IsLoggedIn);
+        }
+    }
+
+    [Fact]
     public void FacebookLoginAlertWaitsForAPlainMenuAndItsOkLogsIn()
     {
         using (Game game = new Game())
