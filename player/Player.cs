@@ -203,7 +203,7 @@ public static class Player
             {
                 Text t => "\"" + t.text + "\" font=" + (t.font == null ? "null" : t.font.name) + " color=" + t.color,
                 Camera cm => "depthTextureMode=" + cm.depthTextureMode,
-                Image i => "sprite=" + (i.sprite == null ? "null" : i.sprite.name) + " color=" + i.color + " enabled=" + i.enabled,
+                Image i => "sprite=" + (i.sprite == null ? "null" : i.sprite.name) + " color=" + i.color + " enabled=" + i.enabled + " fillAmount=" + i.fillAmount,
                 TextMesh t => "\"" + t.text + "\"",
                 LineRenderer l => "points=" + l.positionCount,
                 Renderer r => "enabled=" + r.enabled + " " + string.Join(" | ", r.sharedMaterials.Select(Mat)),
