@@ -50,7 +50,7 @@ public class SaveLoadTests
 
     // Content is 1800 high, the view 900: three buttons of 600, the last listed at the top of the content.
     [Fact]
-    public void LoadMenuListsTheDesignsAndOnlyTheButtonsInViewHoldTheirThumbnails()
+    public void LoadMenuOpensWithTheButtonsInViewHoldingTheirThumbnailsAndAScrollLoadsTheOthers()
     {
         using (Game game = new Game())
         {
@@ -61,16 +61,15 @@ public class SaveLoadTests
             game.Run(OpenLoad);
             Assert.Equal(new[] { "LoadButtonEmpty", "Button_-1", "Button_1", "Button_2" }, Game.Find(List + "/Content").transform.Cast<Transform>().Select(t => t.name));
             Assert.Equal("Load", Game.Get<Text>(Content + "Button_1/Holder/Buttons/Load/Text").text);
+            Assert.True(Game.Get<Image>(Content + "Button_-1/Holder/Buttons/Load").enabled);
+            Assert.Same(Resources.Load("SAVED_DESIGNS/thumbnails/guest_-1"), Thumb("Button_-1").texture);
+            Assert.Null(Thumb("Button_1"));
+            Assert.Contains(EngineHost.log, l => l.StartsWith("---") && l.Contains("guest_1.png"));
+            Assert.False(Game.Get<Image>(Content + "Button_2/Holder/Buttons/Load").enabled);
 
             game.Run("send " + List + " set_verticalNormalizedPosition 0", "frames 3");
             Assert.NotNull(Thumb("Button_2"));
-            Assert.Null(Thumb("Button_1"));
-            Assert.Contains(EngineHost.log, l => l.StartsWith("---") && l.Contains("guest_1.png"));
             Assert.Null(Thumb("Button_-1"));
-
-            game.Run("send " + List + " set_verticalNormalizedPosition 1", "frames 3");
-            Assert.Null(Thumb("Button_2"));
-            Assert.Same(Resources.Load("SAVED_DESIGNS/thumbnails/guest_-1"), Thumb("Button_-1").texture);
         }
     }
 

@@ -1,4 +1,6 @@
 // Stand-in for Unity's engine: the UI components (Text, Image, Button, Slider, ScrollRect, InputField); values only, nothing is drawn.
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -76,16 +78,39 @@ namespace UnityEngine.UI
         public RectTransform content;
         public ScrollRectEvent onValueChanged = new ScrollRectEvent();
 
+        // Last frame's view, content, position and content's active children (no layout here: they stand in for the content bounds a layout group sets).
+        int lastFrame = -1;
+        Rect lastView, lastContent;
+        Vector2 lastPosition;
+        List<Transform> lastChildren = new List<Transform>();
+
         public Vector2 normalizedPosition
         {
             get { return position; }
-            set
+            set { position = value; }
+        }
+
+        // As Unity: onValueChanged when they differ from the last frame's, and on the first frame after it is enabled.
+        void LateUpdate()
+        {
+            if (content == null)
+                return;
+            bool enabledNow = lastFrame != Time.frameCount - 1;
+            lastFrame = Time.frameCount;
+            Rect view = ((RectTransform)transform).rect;
+            List<Transform> children = new List<Transform>();
+            foreach (Transform t in content)
             {
-                if (value == position)
-                    return;
-                position = value;
-                onValueChanged.Invoke(value);
+                if (t.gameObject.activeSelf)
+                    children.Add(t);
             }
+            if (!enabledNow && view.Equals(lastView) && content.rect.Equals(lastContent) && position == lastPosition && children.SequenceEqual(lastChildren))
+                return;
+            lastView = view;
+            lastContent = content.rect;
+            lastPosition = position;
+            lastChildren = children;
+            onValueChanged.Invoke(position);
         }
 
         public float horizontalNormalizedPosition
