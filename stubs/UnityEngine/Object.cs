@@ -10,22 +10,30 @@ namespace UnityEngine
     {
         string m_name = "";
         internal bool destroyed;
+        internal bool isAsset;
 
         public virtual string name { get => m_name; set => m_name = value; }
 
         // Clone hook: a shallow copy of every field; asset classes override it to copy their own contents.
         internal virtual Object EngineClone() => (Object)MemberwiseClone();
 
+        // As Unity: an asset that Resources.Load handed out is not destroyed; an error says so.
+        static bool Asset(Object obj)
+        {
+            if (obj.isAsset) Debug.LogError("Destroying assets is not permitted to avoid data loss");
+            return obj.isAsset;
+        }
+
         public static void Destroy(Object obj) => Destroy(obj, 0f);
         public static void Destroy(Object obj, float t)
         {
-            if (obj is null || obj.destroyed) return;
+            if (obj is null || obj.destroyed || Asset(obj)) return;
             EngineHost.pendingDestroys.Add((obj, Time.time + t));
         }
 
         public static void DestroyImmediate(Object obj)
         {
-            if (obj is null || obj.destroyed) return;
+            if (obj is null || obj.destroyed || Asset(obj)) return;
             if (obj is GameObject go) go.DestroyTree();
             else if (obj is Component c && c is not Transform) c.gameObject.RemoveComponent(c);
             else if (!(obj is Transform)) obj.destroyed = true;
@@ -55,6 +63,7 @@ namespace UnityEngine
             {
                 Object copy = original.EngineClone();
                 copy.name = original.name + "(Clone)";
+                copy.isAsset = false;
                 return copy;
             }
             var map = new Dictionary<Object, Object>();

@@ -23,7 +23,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
-        // .xml or .txt give a TextAsset, .png a Texture2D; a missing file gives null, as Unity. The same path gives the same asset until it is destroyed.
+        // .xml or .txt give a TextAsset, .png a Texture2D; a missing file gives null, as Unity. The same path gives the same asset, which Destroy keeps.
         public static Object Load(string path)
         {
             string file = Path.Combine(Application.dataPath, "Resources", path);
@@ -42,7 +42,10 @@ namespace UnityEngine
                 asset = texture;
             }
             if (asset != null)
+            {
                 asset.name = Path.GetFileName(path);
+                asset.isAsset = true;
+            }
             return loaded[file] = asset;
         }
 
