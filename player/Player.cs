@@ -91,8 +91,13 @@ public static class Player
                     return "error: no camera shows layer " + g.layer;
                 }
                 Vector3 s = cam.WorldToScreenPoint(col.bounds.center);
-                Press(new Vector3(Mathf.Round(s.x), Mathf.Round(s.y), 0), new Vector3(Mathf.Round(s.x), Mathf.Round(s.y), 0), 0);
-                return "tap " + Mathf.Round(s.x) + " " + Mathf.Round(s.y);
+                Vector3 p = new Vector3(Mathf.Round(s.x), Mathf.Round(s.y), 0);
+                if (s.z < 0 || p.x < 0 || p.y < 0 || p.x >= Screen.width || p.y >= Screen.height)
+                {
+                    return "error: " + rest + " is off the screen, at " + p.x + " " + p.y;
+                }
+                Press(p, p, 0);
+                return "tap " + p.x + " " + p.y;
             case "drag":
                 float[] v = a.Skip(1).Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
                 Press(new Vector3(v[0], v[1], 0), new Vector3(v[2], v[3], 0), v.Length > 4 ? (int)v[4] : 10);

@@ -243,7 +243,8 @@ public class AccessoryTests
         {
             string copy = Holder + "CopyMenuHolder/";
             Dress dress = GlobalVariables.dress;
-            game.Run("send 3DScroll/ScrollHolder RefreshScroll RedColor", "frames 5", "tap 3DScroll/ScrollHolder/DressPart_2", "frames 60", "send ScriptsHolder ShowMenuForCopy true");
+            game.Run("send 3DScroll/ScrollHolder RefreshScroll RedColor", "frames 5", "tap 3DScroll/ScrollHolder/DressPart_2", "frames 60",
+                "send ScriptsHolder MoveCameraOut", "frames 120", "send ScriptsHolder ShowMenu @Canvas/CopyMenu", "send ScriptsHolder ShowMenuForCopy true");
             Assert.True(Game.Find(copy + "DressLeftSleeves").activeInHierarchy);
             Assert.False(Game.Get<MenuMenager>("ScriptsHolder").settingBtn.activeSelf);
             Assert.True(Game.Get<RotationOfModel>("ScriptsHolder").disableBothRotations);
