@@ -147,6 +147,10 @@ public static class Player
     // Calls METHOD (a method or property setter, private included) on a component of the object, as a UI event, animation event or UnitySendMessage would.
     static string Send(string path, string method, string arg)
     {
+        if (method == "InAppPurchased")
+        {
+            return "error: InAppPurchased is the store's report of a sale, and the billing stand-in answers unpaid";
+        }
         GameObject g = EngineHost.FindPath(path);
         if (g == null)
         {

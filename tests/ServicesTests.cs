@@ -221,7 +221,7 @@ public class ServicesTests
         {
             GlobalVariables.unlockAll = false;
             // the test acts as a store that sold
-            game.Run("send ZenvirixCMS InAppPurchased unlockAll");
+            Game.Get<ZenvirixCMS>("ZenvirixCMS").InAppPurchased("unlockAll");
             Assert.Equal("true", PlayerPrefs.GetString("UnlockAll"));
             Assert.True(GlobalVariables.unlockAll);
             game.Run("send ZenvirixCMS PriceInApp unlockAll#2.99$");
