@@ -72,18 +72,7 @@ public class DressParts
         p.removeNormal = false;
         p.setPropToDiffuse = false;
         p.diffuseProcMat = GlobalVariables.materials["PatternRGBWin"] as ProceduralMaterial;
-
-        //a newer pattern for the same material replaces the queued one
-        List<Pattern> list = GameObject.Find("ScriptsHolder").GetComponent<MaterialMenager>().listForGenerateTextures;
-        int index = list.FindIndex(x => x.material == p.material);
-        if (index < 0)
-        {
-            list.Add(p);
-        }
-        else
-        {
-            list[index] = p;
-        }
+        GameObject.Find("ScriptsHolder").GetComponent<MaterialMenager>().listForGenerateTextures.Add(p);
     }
 
     public void ResetMaterial()

@@ -632,7 +632,6 @@ public class ScrollItem : MonoBehaviour
 	
 	public void SetDressRightSleeve(Sleeve s)
 	{
-		ClearScrollItem();
 		s.LoadTextures_AO_N();
 		rightSleeve = s;
 		
