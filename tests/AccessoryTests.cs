@@ -237,6 +237,26 @@ public class AccessoryTests
     }
 
     [Fact]
+    public void MovingOntoAnotherMarksTheCurrentAndOnReleaseItEasesBackToItsLastFreePlace()
+    {
+        using (Game game = Start())
+        {
+            Accessories other = Place(game, "Ribbons", 0, -0.03f);
+            Accessories acc = Place(game, "Ribbons", 0, 0.03f);
+            Vector3 from = Screen(acc.refToModel.transform.position), to = Screen(other.refToModel.transform.position);
+            game.Run("send ScriptsHolder SetTypeOfOperation Move", "send Canvas/EditAccessories/Controls/MoveControls/MoveControl OnPointerDown",
+                "drag " + (int)from.x + " " + (int)from.y + " " + (int)to.x + " " + (int)to.y + " 10");
+            Assert.True(acc.stopMove);
+            Assert.StartsWith("WrongPosition", Model(acc).GetComponent<MeshRenderer>().sharedMaterial.name);
+            Vector3 free = acc.position;
+            game.Run("send Canvas/EditAccessories/Controls/MoveControls/MoveControl OnPointerUp", "frames 120");
+            Assert.False(acc.stopMove);
+            Assert.Equal(free, acc.refToModel.transform.localPosition);
+            Assert.True(Quaternion.Angle(acc.rotationForLerping, acc.refToModel.transform.rotation) < 0.1f);
+        }
+    }
+
+    [Fact]
     public void CopyMenuPastesTheSourcePartsLookOntoAnotherPart()
     {
         using (Game game = Start())

@@ -44,7 +44,13 @@ public class DressPartTests
         {
             Pick(game, "RedColor", 2);
             Assert.Equal(ColorOf(32), Mat("DressBelts/BeltA").color);
+            Pick(game, "DressTops", 1);
+            game.Run("send 3DScroll/ScrollHolder RefreshScroll Ribbons", "frames 3", "tap " + S + "DressPart_0", "tap " + D + "DressTops/TopB", "frames 60");
+            Assert.True(Game.Find(D + "DressTops/TopB").activeSelf);
+            Assert.Single(GlobalVariables.dress.lisOfAccessories);
             game.Run("send ScriptsHolder ResetSelection", "frames 10");
+            Assert.Empty(GlobalVariables.dress.lisOfAccessories);
+            Assert.Equal(0, Game.Find("3dScene/Model/RotationHolder/DecorationsCreated/Ribbons").transform.childCount);
             string[] parts = { "DressTops/TopA", "DressBottoms/BottomA", "DressBelts/BeltA", "DressSleeves/DressLeftSleeves/SleeveA_L", "DressSleeves/DressRightSleeves/SleeveA_R" };
             string[] keys = { "DressTops", "DressBottoms", "DressBelts", "DressLeftSleeves", "DressRightSleeves" };
             for (int i = 0; i < parts.Length; i++)

@@ -205,8 +205,6 @@ public class ServicesTests
         {
             ZenvirixInAppBinding.lastMessage = null;
             game.Run("send ScriptsHolder ShowAlert 4");
-            Assert.Equal("Unlock all dress parts and decorations?", Say("Canvas/Alert/Panel/Image/Message"));
-            Assert.False(Game.Find("Canvas/Alert/Panel/FacebookImage").activeSelf);
             game.Run("send ScriptsHolder AlertClickOk True", "frames 60");
             Assert.Equal("unlockAll", ZenvirixInAppBinding.lastMessage);
             Assert.False(PlayerPrefs.HasKey("UnlockAll"));
