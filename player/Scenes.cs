@@ -70,9 +70,7 @@ public static class Scenes
 
     static AnimationClip Clip()
     {
-        AnimationClip c = new AnimationClip();
-        c.legacy = true;
-        return c;
+        return new AnimationClip();
     }
 
     static AnimationCurve Curve()
@@ -196,7 +194,6 @@ public static class Scenes
         cam.transform.localPosition = GlobalVariables.startPosition;
         cam.fieldOfView = 65;
         cam.nearClipPlane = 0.01f;
-        cam.farClipPlane = 100;
         cam.cullingMask = ~(1 << 5 | 1 << 10 | 1 << 13);
         string[] lookAts = { "LookAtTop", "LookAtBottom", "LookAtBelt", "LookAtSleeves" };
         for (int i = 0; i < lookAts.Length; i++)
@@ -317,7 +314,6 @@ public static class Scenes
         }
         InputField input = Get<InputField>(cv, "TextShare/Holder/InputField");
         input.textComponent = Get<Text>(cv, "TextShare/Holder/InputField/Text");
-        input.placeholder = Get<Text>(cv, "TextShare/Holder/InputField/Placeholder");
         Make(cv, "WaterMark/Paspartu");
         Make(cv, "WaterMark").SetActive(false);
 

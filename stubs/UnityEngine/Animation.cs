@@ -97,7 +97,6 @@ namespace UnityEngine
         }
 
         internal readonly List<Binding> curves = new List<Binding>();
-        public bool legacy;
 
         public float length
         {

@@ -13,7 +13,6 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
         public int cullingMask = -1;
         public DepthTextureMode depthTextureMode;
 

@@ -130,7 +130,6 @@ namespace UnityEngine.UI
     {
         string current = "";
         public Text textComponent;
-        public Graphic placeholder;
 
         // As Unity: the label shows the text.
         public string text
