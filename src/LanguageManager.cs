@@ -255,7 +255,7 @@ public class LanguageManager : MonoBehaviour {
             Debug.Log("Error XML parssing....");
         }
 
-        if (dicDugmeJezik[lan] == "_ar")
+        if (dicDugmeJezik[lan] == "_sau")
         {
             {
                 load = ArabicFixer.Fix(load, false, false);
@@ -277,10 +277,10 @@ public class LanguageManager : MonoBehaviour {
                 unlockAll = ArabicFixer.Fix(unlockAll, false, false);
 
                 int i = 0;
-                foreach (string s in listOfMessages)
+                foreach (string s in listOfMessages.ToList())
                 {
                     string s1 = ArabicFixer.Fix(s, false, false);
-                    listOfMessages.Insert(i, s1);
+                    listOfMessages[i] = s1;
                     i++;
                 }
             }

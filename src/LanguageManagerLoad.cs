@@ -101,7 +101,7 @@ public class LanguageManagerLoad : MonoBehaviour {
             Debug.Log("Error XML parssing....");
         }
 
-        if (dicDugmeJezik[lan] == "_ar")
+        if (dicDugmeJezik[lan] == "_sau")
         {
             {
 

@@ -222,13 +222,12 @@ public class MaterialMenager : MonoBehaviour {
     }
     public Material IntantiateMaterial(string matName)
     {
-        GlobalVariables.materials = new Dictionary<string, Material>();
         MeshRenderer materialsHolder = GameObject.Find("MaterialsHolder").GetComponent<MeshRenderer>();
         int index = -1;
         int i = 0;
         foreach (Material mat in materialsHolder.sharedMaterials)
         {
-            if (mat.name == matName)
+            if (mat != null && mat.name == matName)
             {
                 index = i;
             }

@@ -69,12 +69,13 @@ public class RotationOfModel : MonoBehaviour
 
 			if (Input.GetMouseButtonDown (0)) {
 				lastPositionOfMouse = Input.mousePosition;
+				isRotating = false;
 				clickedItem = Parser.RaycastFunction (Input.mousePosition, 4096, mainCamera);
 				
 				
 			}
 
-			if (Input.GetMouseButtonUp (0) && lastPositionOfMouse == Input.mousePosition &&
+			if (Input.GetMouseButtonUp (0) && lastPositionOfMouse == Input.mousePosition && !isRotating &&
 				GlobalVariables.dress.currentAccesoriesForPlaceing == null &&
 				menuMengaerScript.CurrentMenu.name == "SelectModels" &&
 				GlobalVariables.currentAccessories == null) {
@@ -138,7 +139,7 @@ public class RotationOfModel : MonoBehaviour
 	}
 	public void RotateModelHolder()
 	{
-		if (previousTypeOfDress != string.Empty && Vector4.Distance (Parser.QuaternionToVector4 (angleOfModel), Parser.QuaternionToVector4 (rotationHolder.transform.rotation)) > 0.001f) {
+		if (previousTypeOfDress != string.Empty && Quaternion.Angle (angleOfModel, rotationHolder.transform.rotation) > 0.1f) {
 			
 
 
@@ -225,6 +226,7 @@ public class RotationOfModel : MonoBehaviour
 	{
    
 		rotateToFocusAcc = false;
+		isRotating = true;
 
 		float sensetivity =( Input.mousePosition.x - lastPositionOfMouse.x)/mainCamera.aspect;
 

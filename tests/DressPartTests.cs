@@ -225,6 +225,8 @@ public class DressPartTests
         using (Game game = NewDesign())
         {
             Material belt = Mat("DressBelts/BeltA");
+            // A copy taken from the holder leaves the game's materials in place for the lookups below.
+            Assert.Equal("Selected (Instance)", Game.Get<MaterialMenager>("ScriptsHolder").IntantiateMaterial("Selected").name);
             ProceduralMaterial generator = (ProceduralMaterial)GlobalVariables.materials["PatternRGBWin"];
             Pick(game, "Pattern", 2);
             Assert.NotNull(belt.GetTexture("_MainTex"));
@@ -278,6 +280,16 @@ public class DressPartTests
             float y = model.localEulerAngles.y;
             game.Run("drag 100 1100 600 1100 10");
             Assert.True(Mathf.Abs(Mathf.DeltaAngle(y, model.localEulerAngles.y)) > 10f);
+
+            // A turn that stops over the top is no tap on it.
+            game.Run("drag 100 800 360 800 10", "frames 30");
+            Assert.Equal("DressBelts", GlobalVariables.typeOfDressPart);
+
+            // Turned past 0 and back to the front by a new design, the model is free to turn again.
+            game.Run("drag 10 1100 110 1100 1");
+            Assert.True(model.localRotation.y < 0f);
+            game.Run("send ScriptsHolder ResetSelection", "frames 120", "drag 100 1100 300 1100 10", "frames 60");
+            Assert.True(Mathf.Abs(Mathf.DeltaAngle(180f, model.localEulerAngles.y)) > 10f);
 
             game.Run("drag 650 1200 650 100 20", "drag 650 1200 650 100 20");
             float down = holder.eulerAngles.x;

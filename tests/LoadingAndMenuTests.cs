@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
+using ArabicSupport;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -27,6 +28,12 @@ public class LoadingAndMenuTests
             Assert.Equal("Main scene", Application.loadedLevelName);
             Assert.Equal(0.9f, bar.fillAmount);
             Assert.Equal("MainMenu", Game.MenuName);
+
+            game.Run("send ScriptsHolder ClickOnLanguage SaudiArabia");
+            EngineHost.Reset();
+            Player.Start(game.dir);
+            Player.Frame();
+            Assert.Equal(ArabicFixer.Fix("جارٍ التحميل...", false, false), Game.Get<Text>("Canvas/Loading/Text").text);
         }
     }
 
@@ -170,7 +177,8 @@ public class LoadingAndMenuTests
             LanguageManager lang = Game.Get<LanguageManager>("ScriptsHolder");
             foreach (string flag in lang.dicDugmeJezik.Keys)
             {
-                string[] entries = XElement.Load(Path.Combine(Application.dataPath, "Resources/XML/Language/Language" + lang.dicDugmeJezik[flag] + ".xml")).Elements("xml").Select(e => e.Value).ToArray();
+                string[] entries = XElement.Load(Path.Combine(Application.dataPath, "Resources/XML/Language/Language" + lang.dicDugmeJezik[flag] + ".xml")).Elements("xml")
+                    .Select(e => flag == "SaudiArabia" ? ArabicFixer.Fix(e.Value, false, false) : e.Value).ToArray();
                 game.Run("send ScriptsHolder ClickOnLanguage " + flag);
                 Assert.Equal(entries[0], Game.Get<Text>("Canvas/MainMenu/LoadBtn/Text").text);
                 Assert.Equal(entries[12], Game.Get<Text>("Canvas/GameSettings/SettingPanel/Title").text);
