@@ -177,10 +177,12 @@ public class FacebookManager : MonoBehaviour
         if (result.Error != null)
         {
             Debug.Log("Login error: " + result.Error.ToString());
+            share = false;
         }
         else if (!FB.IsLoggedIn)
         {
             Debug.Log("Login canceled by user");
+            share = false;
         }
         else
         {

@@ -212,7 +212,7 @@ public static class Parser
             TextAsset xmlLanguage = (TextAsset)Resources.Load("XML/Language/Language" + language);
             if (xmlLanguage == null)
             {
-                return;
+                continue;
             }
             XElement rootxmlLanguage = XElement.Parse(xmlLanguage.ToString());
             IEnumerable<XElement> languageElementsListLocalElement = rootxmlLanguage.Elements("xml");
@@ -823,7 +823,7 @@ public static class Parser
             int indexName = int.Parse(model.Attribute("indexName").Value);
             string userName = model.Attribute("userName").Value;
             string date = model.Attribute("date").Value;
-            DateTime dateTime = DateTime.ParseExact(date, "dd.MM.yyyy hh:mm:ss", CultureInfo.InvariantCulture);
+            DateTime dateTime = DateTime.ParseExact(date, "dd.MM.yyyy HH:mm:ss", CultureInfo.InvariantCulture);
             SaveItem temp = new SaveItem(indexName, userName, dateTime);
 
             if (PlayerPrefs.GetString(temp.userName + "_" + temp.indexName) != "deleted")
@@ -1172,7 +1172,7 @@ public static class Parser
         XElement saveItem = new XElement("saveItem");
         saveItem.SetAttributeValue("indexName", sItem.indexName.ToString());
         saveItem.SetAttributeValue("userName", sItem.userName);
-        saveItem.SetAttributeValue("date", sItem.date.ToString("dd.MM.yyyy hh:mm:ss"));
+        saveItem.SetAttributeValue("date", sItem.date.ToString("dd.MM.yyyy HH:mm:ss"));
         return saveItem;
     }
 }

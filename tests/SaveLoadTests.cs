@@ -45,6 +45,12 @@ public class SaveLoadTests
             game.Run(Save);
             Assert.True(File.Exists(Saved(game, "guest_2.xml")));
             Assert.Equal(new[] { "1", "2" }, XElement.Load(Saved(game, "StartSave.xml")).Elements("saveItem").Select(e => e.Attribute("indexName").Value));
+
+            // An afternoon save is listed in the afternoon at the next start.
+            Parser.SaveSaveItems(new SaveItem(3, "guest", new System.DateTime(2026, 12, 18, 15, 30, 0)));
+            GlobalVariables.listSaveItem.Clear();
+            Parser.ParseSaveItem(XElement.Load(Saved(game, "StartSave.xml")));
+            Assert.Equal(15, GlobalVariables.listSaveItem.Last().date.Hour);
         }
     }
 

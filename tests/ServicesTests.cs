@@ -81,6 +81,15 @@ public class ServicesTests
             FB.LogOut();
             game.Run("send ScriptsHolder UploadPhotoOnFacebook");
             Assert.Contains("result.Error: Not logged in", EngineHost.log);
+
+            // A share whose log-in is cancelled posts nothing at the next log-in.
+            FB.lastForm = null;
+            FB.cancelLogin = true;
+            game.Run("send ScriptsHolder ShowMenu @Canvas/TextShare", "send ScriptsHolder SharePost");
+            FB.cancelLogin = false;
+            game.Run("send ScriptsHolder FacebookLogin");
+            Assert.True(FB.IsLoggedIn);
+            Assert.Null(FB.lastForm);
         }
     }
 

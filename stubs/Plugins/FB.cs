@@ -38,6 +38,8 @@ namespace Facebook.Unity
     public static class FB
     {
         public static bool IsLoggedIn { get; private set; }
+        // The user closes the log-in dialog.
+        public static bool cancelLogin;
 
         public static string lastQuery;
         public static HttpMethod lastMethod;
@@ -50,7 +52,7 @@ namespace Facebook.Unity
 
         public static void LogInWithPublishPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
         {
-            IsLoggedIn = true;
+            IsLoggedIn = !cancelLogin;
             callback(new Result());
         }
 
