@@ -96,6 +96,7 @@ public class FacebookManager : MonoBehaviour
 
     public void ShowFacebookLoginMessage()
     {
+        stopDailyAwards = true;
         StartCoroutine("ShowLogIn");
     }
 
@@ -108,6 +109,7 @@ public class FacebookManager : MonoBehaviour
                 || currentMenu.name == "SharePicture" || currentMenu.name == "MainMenu" || GameObject.Find("ScriptsHolder").GetComponent<MaterialMenager>().listForGenerateTextures.Count > 0)
             {
                 stopDailyAwards = true;
+                CancelInvoke("SetStopDailyRewords");
             }
             else
             {

@@ -24,7 +24,7 @@ public class LoadLevelMenager : MonoBehaviour
 
         if (async != null && progressBar != null)
         {
-            while (async.progress - progressBar.fillAmount != 0f)
+            if (async.progress - progressBar.fillAmount != 0f)
             {
                 if (async.progress - progressBar.fillAmount > .01f)
                 {

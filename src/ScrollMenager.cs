@@ -392,7 +392,7 @@ public class ScrollMenager : MonoBehaviour
 	{
 		foreach (Transform child in transform)
 		{
-			child.Find("Background").GetComponent<MeshRenderer>().sharedMaterials[0] = GlobalVariables.materials["Deselected"];
+			child.Find("Background").GetComponent<MeshRenderer>().sharedMaterials[0].CopyPropertiesFromMaterial(GlobalVariables.materials["Deselected"]);
 		}
 	}
 
@@ -791,7 +791,7 @@ public class ScrollMenager : MonoBehaviour
     public void ClearSelectionOnMap()
     {
 		// Hides the share button, picks the accessory chooser under the current menu, unselects
-		// both accessory types, then clears every DressMap child's highlight except Background.
+		// both accessory types, then clears every DressMap entry's highlight except Background.
 		menuMenagerScript.HideShareDesignBtn (true);
 
 		Transform root = null;
@@ -806,7 +806,7 @@ public class ScrollMenager : MonoBehaviour
 		rhinestones.enabled = false;
 		ribbons.enabled = false;
 
-		Transform content = GameObject.Find("Canvas").transform.Find("SelectModels").Find("DressMap");
+		Transform content = GameObject.Find("Canvas").transform.Find("SelectModels").Find("DressMap").Find("Holder");
 
         foreach (Transform child in content.transform)
         {

@@ -64,6 +64,7 @@ public class SplineWalker : MonoBehaviour {
         {
             lineRenderer.SetVertexCount(maxDots);
             show = true;
+            idOfCurrent = 0;
         }
     }
 
@@ -72,6 +73,7 @@ public class SplineWalker : MonoBehaviour {
         if (finished == true)
         {
             hide = true;
+            idOfCurrent = 0;
         }
     }
 
@@ -79,7 +81,7 @@ public class SplineWalker : MonoBehaviour {
     {
         if (idOfCurrent < maxDots)
         {
-            progress = (float)idOfCurrent / (float)maxDots;
+            progress = (float)idOfCurrent / (float)(maxDots - 1);
             Vector3 position = curve.GetPoint(progress);
             lineRenderer.SetPosition(idOfCurrent, position);
             for (int i = idOfCurrent; i < maxDots; i++)

@@ -270,7 +270,7 @@ public class AccessoryTests
             Assert.True(Game.Get<RotationOfModel>("ScriptsHolder").disableBothRotations);
             game.Run("tap " + copy + "DressTops/ImageHolder/CopyImage", "frames 20");
             LineRenderer line = Game.Get<LineRenderer>(copy + "DressTops/DressBottoms");
-            Assert.Equal(Game.Get<BezierCurve>(copy + "DressTops/DressBottoms").GetPoint(14f / 15), line.GetPosition(14));
+            Assert.Equal(Game.Get<BezierCurve>(copy + "DressTops/DressBottoms").GetPoint(1f), line.GetPosition(14));
             Assert.True(Game.Get<Animator>(copy + "DressBottoms/ImageHolder/PasteImage").GetBool("IsOpen"));
             game.Run("tap " + copy + "DressBottoms/ImageHolder/CopyImage", "frames 60");
             Assert.Equal(GlobalVariables.listOfColors[2].id, dress.dressBottom.refToDressMat.color1.id);

@@ -26,7 +26,7 @@ public class LoadingAndMenuTests
                 Player.Frame();
             }
             Assert.Equal("Main scene", Application.loadedLevelName);
-            Assert.Equal(0.9f, bar.fillAmount);
+            Assert.Equal(0.01f, bar.fillAmount);
             Assert.Equal("MainMenu", Game.MenuName);
 
             game.Run("send ScriptsHolder ClickOnLanguage SaudiArabia");

@@ -245,8 +245,11 @@ public class ServicesTests
             game.Run("send ScriptsHolder ShowAdd Exit", "send ZenvirixCMS ShowBanner Banner", "send ZenvirixCMS HideBanner",
                 "send ZenvirixCMS GetCurrentTimeFromServer", "send ZenvirixCMS IsActionLoaded Exit");
             Game.Get<ZenvirixCMS>("ZenvirixCMS").GetValueFromServer("Rewards", "dailyReward");
+#pragma warning disable CS0612
+            Game.Get<ZenvirixCMS>("ZenvirixCMS").GetValueFromServerWithValues(3, 4);
+#pragma warning restore CS0612
             foreach (string call in new[] { "getNativeId()", "startAction(\"Exit\")", "showBanner(\"Banner\")", "hideBanner()", "getCurrentTimeFromServer()",
-                "isActionLoaded(\"Exit\")", "getValue(\"Rewards\", \"dailyReward\")" })
+                "isActionLoaded(\"Exit\")", "getValue(\"Rewards\", \"dailyReward\")", "getValueFromServer(\"3\", \"4\")" })
             {
                 Assert.Contains(Activity + call, EngineHost.nativeCalls);
             }
