@@ -17,7 +17,7 @@ public class DescriptionForAccessories : MonoBehaviour
 
 	// Use this for initialization
 	void Start () {
-        wrongPositionMaterial = (Material)Instantiate(GlobalVariables.materials["WrongPosition"]);
+        wrongPositionMaterial = Instantiate(GlobalVariables.materials["WrongPosition"]);
         wrongPositionMaterialForBlink = GlobalVariables.materials["WrongPosChangeColor"];
 
 
@@ -44,7 +44,7 @@ public class DescriptionForAccessories : MonoBehaviour
 
             if (currentMaterial == null)
             {
-                currentMaterial = ((Renderer)GlobalVariables.dress.dicOfAccessories[NAME_OF_ACC].refToModel.transform.Find("Model").GetComponent<MeshRenderer>()).sharedMaterial;
+                currentMaterial = GlobalVariables.dress.dicOfAccessories[NAME_OF_ACC].refToModel.transform.Find("Model").GetComponent<MeshRenderer>().sharedMaterial;
             }
 
             if (GameObject.Find("ScriptsHolder").GetComponent<AccessoriesMenager>().ANIMATE_WRONG_POSITION)
@@ -53,7 +53,7 @@ public class DescriptionForAccessories : MonoBehaviour
             }
             else
             {
-                ((Renderer)GlobalVariables.dress.dicOfAccessories[NAME_OF_ACC].refToModel.transform.Find("Model").GetComponent<MeshRenderer>()).sharedMaterial = wrongPositionMaterial;
+                GlobalVariables.dress.dicOfAccessories[NAME_OF_ACC].refToModel.transform.Find("Model").GetComponent<MeshRenderer>().sharedMaterial = wrongPositionMaterial;
             }
         }
 
@@ -83,7 +83,7 @@ public class DescriptionForAccessories : MonoBehaviour
                 }
                 else
                 {
-                    ((Renderer)GlobalVariables.dress.dicOfAccessories[NAME_OF_ACC].refToModel.transform.Find("Model").GetComponent<MeshRenderer>()).sharedMaterial = currentMaterial;
+                    GlobalVariables.dress.dicOfAccessories[NAME_OF_ACC].refToModel.transform.Find("Model").GetComponent<MeshRenderer>().sharedMaterial = currentMaterial;
                 }
             }
         }
@@ -93,13 +93,13 @@ public class DescriptionForAccessories : MonoBehaviour
     {
         if (NAME_OF_ACC != string.Empty)
         {
-            if(((Renderer)GlobalVariables.dress.dicOfAccessories[NAME_OF_ACC].refToModel.transform.Find("Model").GetComponent<MeshRenderer>()).sharedMaterial != wrongPositionMaterialForBlink)
+            if(GlobalVariables.dress.dicOfAccessories[NAME_OF_ACC].refToModel.transform.Find("Model").GetComponent<MeshRenderer>().sharedMaterial != wrongPositionMaterialForBlink)
             {
-                ((Renderer)GlobalVariables.dress.dicOfAccessories[NAME_OF_ACC].refToModel.transform.Find("Model").GetComponent<MeshRenderer>()).sharedMaterial = wrongPositionMaterialForBlink;
+                GlobalVariables.dress.dicOfAccessories[NAME_OF_ACC].refToModel.transform.Find("Model").GetComponent<MeshRenderer>().sharedMaterial = wrongPositionMaterialForBlink;
             }
             else
             {
-                 ((Renderer)GlobalVariables.dress.dicOfAccessories[NAME_OF_ACC].refToModel.transform.Find("Model").GetComponent<MeshRenderer>()).sharedMaterial = currentMaterial;   
+                 GlobalVariables.dress.dicOfAccessories[NAME_OF_ACC].refToModel.transform.Find("Model").GetComponent<MeshRenderer>().sharedMaterial = currentMaterial;   
             }
         }
     }

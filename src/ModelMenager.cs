@@ -325,7 +325,7 @@ public class ModelMenager : MonoBehaviour
         if (isSquare)
         {
             int heightOfRect = (int)(height - width)/2;
-            float anchor = 1 - ((float)width / (float)height);
+            float anchor = 1 - (width / height);
             rectPaspartu.anchorMax = new Vector2(1, 1 - (anchor / 2));
             rectPaspartu.anchorMin = new Vector2(0, (anchor / 2));
             rectPaspartu.sizeDelta = new Vector2(1, 1);

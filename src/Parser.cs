@@ -735,7 +735,7 @@ public static class Parser
             material.id = int.Parse(model.Attribute("id").Value);
             material.intensity = float.Parse(model.Element("Intensity").Value, CultureInfo.InvariantCulture);
             int secularIntensity = int.Parse(model.Element("Specular").Value);
-            material.specularColor = new Color((float)secularIntensity / 255f, (float)secularIntensity / 255f, (float)secularIntensity / 255f);
+            material.specularColor = new Color(secularIntensity / 255f, secularIntensity / 255f, secularIntensity / 255f);
             material.smoothness = float.Parse(model.Element("Smoothness").Value, CultureInfo.InvariantCulture);
             material.detailNormalMapTile = float.Parse(model.Element("DetailNormalMapTile").Value, CultureInfo.InvariantCulture);
             material.nameOfDetalNormalMap = model.Element("NameOfDetailNormalMap").Value;

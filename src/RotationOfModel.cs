@@ -190,10 +190,10 @@ public class RotationOfModel : MonoBehaviour
     {
 		if (typeOfDressPart != string.Empty) {
 
-			SetAngleForRotation ((float)(GlobalVariables.angelsForRotation [typeOfDressPart]));
+			SetAngleForRotation (GlobalVariables.angelsForRotation [typeOfDressPart]);
 
             Quaternion newRotation=new Quaternion();
-			newRotation.eulerAngles=new Vector3(0,(float)(GlobalVariables.angelsForRotation[typeOfDressPart]),0);
+			newRotation.eulerAngles=new Vector3(0,GlobalVariables.angelsForRotation[typeOfDressPart],0);
 			angleOfModel = newRotation;
 			previousTypeOfDress=typeOfDressPart;
 		}

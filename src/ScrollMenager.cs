@@ -177,7 +177,7 @@ public class ScrollMenager : MonoBehaviour
 	/// </summary>
 	public void Scale3DScroll()
 	{
-		float aspect = (float)Screen.width / (float)Screen.height;
+		float aspect = (float)Screen.width / Screen.height;
 		if (lastScale != sizeOfSlider)
 		{
 			aspect *= sizeOfSlider;
@@ -641,7 +641,7 @@ public class ScrollMenager : MonoBehaviour
 
 		foreach (SaveItem newSaveItem in GlobalVariables.listSaveItem)
 		{
-				GameObject newBtn = Instantiate(itemButtonEmpty) as GameObject;
+				GameObject newBtn = Instantiate(itemButtonEmpty);
 			newBtn.transform.SetParent(content.transform);
 			newBtn.SetActive(true);
 				newBtn.name = "Button_" + newSaveItem.indexName;

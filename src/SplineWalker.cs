@@ -81,7 +81,7 @@ public class SplineWalker : MonoBehaviour {
     {
         if (idOfCurrent < maxDots)
         {
-            progress = (float)idOfCurrent / (float)(maxDots - 1);
+            progress = (float)idOfCurrent / (maxDots - 1);
             Vector3 position = curve.GetPoint(progress);
             lineRenderer.SetPosition(idOfCurrent, position);
             for (int i = idOfCurrent; i < maxDots; i++)
