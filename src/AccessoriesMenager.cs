@@ -299,8 +299,7 @@ public class AccessoriesMenager : MonoBehaviour {
                     if(hitGameObject.GetComponent<DescriptionForAccessories>() != null)
                     {
                         string tmpName = hitGameObject.GetComponent<DescriptionForAccessories>().NAME_OF_ACC;
-                        int index = 0;
-                        index = GlobalVariables.dress.ReturnIndexForAccessories(tmpName);
+                        int index = GlobalVariables.dress.ReturnIndexForAccessories(tmpName);
                         selectedAccessories = GlobalVariables.dress.lisOfAccessories[index];
                     }
                     else
@@ -789,7 +788,6 @@ public class AccessoriesMenager : MonoBehaviour {
                     id = GlobalVariables.dress.ReturnIndexForAccessories(GlobalVariables.currentAccessories.refToModel.name);
                 }
                 id--;
-                int count = GlobalVariables.dress.lisOfAccessories.Count;
                 if (id == -1)
                 {
                     id = GlobalVariables.dress.dicOfAccessories.Count - 1;

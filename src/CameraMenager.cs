@@ -129,8 +129,7 @@ public class CameraMenager : MonoBehaviour
     public void  LookAt(){
        if(GlobalVariables.currentAccessories != null)
        {
-                               if(GlobalVariables.currentAccessories != null)
-                                   LookAtAccessories();
+          LookAtAccessories();
        }
        else
        {
@@ -144,8 +143,7 @@ public class CameraMenager : MonoBehaviour
 		GameObject dressPartLookAt = ReturnLookAtHolder(GlobalVariables.typeOfDressPart);
 		if(dressPartLookAt != null)
 		{
-			Vector3 tempLookAt = dressPartLookAt.transform.position;
-			endLookAt = tempLookAt;
+			endLookAt = dressPartLookAt.transform.position;
 
 			// Each frame the look point covers deltaTime*5 of the remaining gap, about 8% at 60
 			// fps (0.0167*5), so it approaches smoothly; it stops once within 0.00003 units unless

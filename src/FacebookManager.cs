@@ -207,8 +207,6 @@ public class FacebookManager : MonoBehaviour
     public void UploadPhotoOnFacebook()
     {
         Debug.Log("UploadPhotoOnFacebook");
-        Image im = GameObject.Find("Canvas").transform.Find("SharePicture").Find("Holder").Find("ImageForFaceTwitter").GetComponent<Image>();
-
         Texture2D tex = GameObject.Find("ScriptsHolder").GetComponent<ModelMenager>().texForShareFace;
 
         byte[] screenshotBytes = tex.EncodeToPNG();

@@ -13,7 +13,7 @@ public class HUDFPS : MonoBehaviour
     {
         if (GameObject.Find("FPS") != null)
         {
-            fpsText = GameObject.Find("FPS").transform.gameObject.GetComponent<Text>();
+            fpsText = GameObject.Find("FPS").GetComponent<Text>();
         }
 
         timeleft = updateInterval;

@@ -143,10 +143,7 @@ public class LazyLoadMenuLoad : MonoBehaviour {
             if (texture != null)
             {
 
-                Sprite s = new Sprite();
-
-
-                s = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
+                Sprite s = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
 
                 rotateAnimation.Stop("RotateZGUI0-360");
                 loadingObj.GetComponent<Image>().enabled = false;

@@ -118,8 +118,7 @@ public class MaterialMenager : MonoBehaviour {
                 color = matForAnim.GetColor("_Color");
             else
                 color = matForAnim.GetColor("_EmissionColor");
-            Vector4 newColor = Parser.ColorToVec4(color);
-            newColor = Vector4.Lerp(color, endEmissionVec, animCurve.Evaluate(Time.deltaTime * 8));
+            Vector4 newColor = Vector4.Lerp(color, endEmissionVec, animCurve.Evaluate(Time.deltaTime * 8));
             color = Parser.Vec4ToColor(newColor);
             if (isRhinestone)
                 matForAnim.SetColor("_Color", color);

@@ -561,7 +561,7 @@ public class MenuMenager : MonoBehaviour
 				CurrentMenu.IsOpen = false;
 			}
 
-			(menu).gameObject.SetActive(true);
+			menu.gameObject.SetActive(true);
 
 			DisableEnableBackButton(menu);
 

@@ -10,7 +10,7 @@ public class ModelMenager : MonoBehaviour
 {
     GameObject canvasForDisable;
 
-    public bool creatingTexture = new bool();
+    public bool creatingTexture = false;
     public Texture2D texForShareFace;
     public Texture2D texForShareInstagram;
 
@@ -75,7 +75,6 @@ public class ModelMenager : MonoBehaviour
 
         GlobalVariables.typeOfAccessories = string.Empty;
 
-        GlobalVariables.currentAccessories = null;
         GlobalVariables.currentAccessories = null;
 
         GameObject.Find("ScriptsHolder").GetComponent<RotationOfModel>().ResotreHorisontalRotation();
@@ -233,12 +232,9 @@ public class ModelMenager : MonoBehaviour
 
     public void SetTextureToFaceInstagramHolders(bool isFaceHolder)
     {
-        int width = Screen.width;
-        int height = Screen.height;
-
         if (isFaceHolder)
         {
-            GameObject holderForImageToFace = GameObject.Find("Canvas").gameObject.transform.Find("SharePicture").Find("Holder").Find("ImageForFaceTwitter").gameObject;
+            GameObject holderForImageToFace = GameObject.Find("Canvas").transform.Find("SharePicture").Find("Holder").Find("ImageForFaceTwitter").gameObject;
 
             Image imageHolder = holderForImageToFace.GetComponent<Image>();
 
@@ -247,17 +243,12 @@ public class ModelMenager : MonoBehaviour
                 Destroy(imageHolder.sprite);
             }
 
-            Sprite spriteForScreenHolder = new Sprite();
-
-            int heightReduse = (texForShareFace.height - (int)(texForShareFace.height * 0.4f));
-            int heightpart = (width - heightReduse) / 2;
-
-            spriteForScreenHolder = Sprite.Create(texForShareFace, new Rect(0, 0, texForShareFace.width, texForShareFace.height), new Vector2(0.0f, 0.0f));
+            Sprite spriteForScreenHolder = Sprite.Create(texForShareFace, new Rect(0, 0, texForShareFace.width, texForShareFace.height), new Vector2(0.0f, 0.0f));
             imageHolder.sprite = spriteForScreenHolder;
         }
         else
         {
-            GameObject holderForImageToFace = GameObject.Find("Canvas").gameObject.transform.Find("SharePicture").Find("Holder").Find("ImageForInstagram").gameObject;
+            GameObject holderForImageToFace = GameObject.Find("Canvas").transform.Find("SharePicture").Find("Holder").Find("ImageForInstagram").gameObject;
 
             Image imageHolder = holderForImageToFace.GetComponent<Image>();
 
@@ -266,12 +257,7 @@ public class ModelMenager : MonoBehaviour
                 Destroy(imageHolder.sprite);
             }
 
-            Sprite spriteForScreenHolder = new Sprite();
-
-            int heightReduse = (texForShareInstagram.height - (int)(texForShareInstagram.height * 0.4f));
-            int heightpart = (width - heightReduse) / 2;
-
-            spriteForScreenHolder = Sprite.Create(texForShareInstagram, new Rect(0, 0, texForShareInstagram.width, texForShareInstagram.height), new Vector2(0.0f, 0.0f));
+            Sprite spriteForScreenHolder = Sprite.Create(texForShareInstagram, new Rect(0, 0, texForShareInstagram.width, texForShareInstagram.height), new Vector2(0.0f, 0.0f));
             imageHolder.sprite = spriteForScreenHolder;
         }
     }
@@ -324,7 +310,6 @@ public class ModelMenager : MonoBehaviour
         float height = Screen.height;
         if (isSquare)
         {
-            int heightOfRect = (int)(height - width)/2;
             float anchor = 1 - (width / height);
             rectPaspartu.anchorMax = new Vector2(1, 1 - (anchor / 2));
             rectPaspartu.anchorMin = new Vector2(0, (anchor / 2));

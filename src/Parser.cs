@@ -876,9 +876,7 @@ public static class Parser
         XElement bottomDress = partOfDress.Element("DressBottom");
         dressBottom = GlobalVariables.dicOfDressBottoms[bottomDress.Attribute("id").Value];
         dressBottom.LoadTextures_AO_N();
-        Pattern patternBottom = new Pattern();
-        patternBottom.SetValues(ParseSavedMaterial(bottomDress, false));
-        dressBottom.refToDressMat.SetValues(patternBottom);
+        dressBottom.refToDressMat.SetValues(ParseSavedMaterial(bottomDress, false));
 
         XElement beltDress = partOfDress.Element("Belt");
         belt = GlobalVariables.dicOfDressBelts[beltDress.Attribute("id").Value];

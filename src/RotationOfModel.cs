@@ -58,10 +58,6 @@ public class RotationOfModel : MonoBehaviour
 			}
 				
 		}
-		if (GlobalVariables.currentAccessories != null) {
-			Vector3 distance = GlobalVariables.dress.GetPartOfDress ("DressBelts").refToModel.transform.position;
-		}
-
 		RotateModelHolder ();
 		RotateModelHolderAcc ();
 

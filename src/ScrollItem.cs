@@ -33,7 +33,6 @@ public class ScrollItem : MonoBehaviour
 	{
 		menuMenagerScript = GameObject.Find ("ScriptsHolder").GetComponent<MenuMenager>();
 		scrollMenagerSctipt = GameObject.Find ("3DScroll").transform.Find("ScrollHolder").GetComponent<ScrollMenager>();
-		GameObject g = GameObject.Find ("ScriptsHolder").gameObject;
 		accessoriesMenagerScript = GameObject.Find ("ScriptsHolder").GetComponent<AccessoriesMenager>();
 		specColorToReset = Color.black;
 		smoothnessToReset = 0.5f;
@@ -656,7 +655,7 @@ public class ScrollItem : MonoBehaviour
 	public void RemoveSavedDesign()
 	{
 		GlobalVariables.listSaveItem.Remove(saveItem);
-		Destroy (gameObject.transform.gameObject);
+		Destroy (gameObject);
 
 		if(saveItem.indexName < 0)
 		{

@@ -94,7 +94,6 @@ public class ScrollMenager : MonoBehaviour
 		scrollOpen = false;
 		menuMenagerScript = GameObject.Find("ScriptsHolder").GetComponent<MenuMenager>();
 		materialMenagerScript = GameObject.Find("ScriptsHolder").GetComponent<MaterialMenager>();
-		menuMenagerScript = GameObject.Find("ScriptsHolder").GetComponent<MenuMenager>();
 		cameraMenagerScript = GameObject.Find("ScriptsHolder").GetComponent<CameraMenager>();
 		accessoriesMenagerScript = GameObject.Find("ScriptsHolder").GetComponent<AccessoriesMenager>();
 
@@ -405,9 +404,6 @@ public class ScrollMenager : MonoBehaviour
 	{
 		if (GetComponent<Animator>().GetBool("IsOpen"))
 		{
-			GameObject _3DScroll = GameObject.Find("3DScroll");
-
-			GameObject ScrollHolder = _3DScroll.transform.Find("ScrollHolder").gameObject;
 			RefreshSelection();
 			force = 0;
 
@@ -723,11 +719,9 @@ public class ScrollMenager : MonoBehaviour
             m_spriteTilePattern.SetFloat("RepeatY", dressPatList.currentTile);
         }
 
-        Sprite newPatSprite = new Sprite();
-
         // The rect is height by height from the bottom-left, so a wider preview is cropped on the
         // right; the texture must be at least as wide as it is tall.
-        newPatSprite = Sprite.Create(dressPatList.channelMapPreview, new Rect(0, 0, dressPatList.channelMapPreview.height, dressPatList.channelMapPreview.height), new Vector2(0, 0));
+        Sprite newPatSprite = Sprite.Create(dressPatList.channelMapPreview, new Rect(0, 0, dressPatList.channelMapPreview.height, dressPatList.channelMapPreview.height), new Vector2(0, 0));
 
         pattern.transform.Find("ImageMask").Find("Image").GetComponent<Image>().sprite = newPatSprite;
 
@@ -736,8 +730,7 @@ public class ScrollMenager : MonoBehaviour
         m_spriteTileDetail.SetFloat("RepeatY", 1f);
 
         Texture2D detailPreview = dressPatList.detailMap.detailNormalMapPreview;
-        Sprite newDetailSprite = new Sprite();
-        newDetailSprite = Sprite.Create(detailPreview, 
+        Sprite newDetailSprite = Sprite.Create(detailPreview, 
             new Rect(0, 0, detailPreview.height, detailPreview.height), 
             new Vector2(0, 0));
 
