@@ -654,12 +654,12 @@ public class AccessoriesMenager : MonoBehaviour {
            
           GlobalVariables.currentAccessories.SetLastRotation();
             float tmp = menuMenagerScript.measureRotateSlider.GetComponent<UnityEngine.UI.Slider>().value;
-            Vector3 toZero = Vector3.zero;
-            toZero.y = 0.0f;
-            toZero.x = 0.0f;
-            toZero.z = tmp;
-            GlobalVariables.currentAccessories.refToModel.transform.Find("Model").localEulerAngles = toZero;
-            GlobalVariables.currentAccessories.rotationZ = toZero.z;
+            Vector3 newRotation = Vector3.zero;
+            newRotation.y = 0.0f;
+            newRotation.x = 0.0f;
+            newRotation.z = tmp;
+            GlobalVariables.currentAccessories.refToModel.transform.Find("Model").localEulerAngles = newRotation;
+            GlobalVariables.currentAccessories.rotationZ = newRotation.z;
         }
     }
     public void ScaleCurrentAccess()

@@ -25,9 +25,9 @@ public class FacebookManager : MonoBehaviour
 
     public void SetLoginButtonText()
     {
-		GameObject a = GameObject.Find ("Canvas");
+		GameObject canvas = GameObject.Find ("Canvas");
 
-        if (a != null)
+        if (canvas != null)
         {
 
             if (PlayerPrefs.GetString("FacebookLoged") == "true")

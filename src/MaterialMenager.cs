@@ -43,25 +43,25 @@ public class MaterialMenager : MonoBehaviour {
         {
             if (acc.refToDressMat.IsSame(pattern))
             {
-                Material standardModel = acc.refToModel.transform.Find("Model").GetComponent<MeshRenderer>().sharedMaterial;
-                if (standardModel.GetTexture("_BumpMap") != null)
+                Material modelMaterial = acc.refToModel.transform.Find("Model").GetComponent<MeshRenderer>().sharedMaterial;
+                if (modelMaterial.GetTexture("_BumpMap") != null)
                 {
                     pattern.material.EnableKeyword("_NORMALMAP");
 						
                     pattern.material.color = acc.refToDressMat.material.color;
-                    pattern.material.SetTexture("_MainTex", standardModel.GetTexture("_MainTex"));
+                    pattern.material.SetTexture("_MainTex", modelMaterial.GetTexture("_MainTex"));
 
                     pattern.material.SetTexture("_OcclusionMap", pattern.ambientOcclusionMap);
                     pattern.material.SetFloat("_OcclusionStrength", pattern.aoIntensity);
                     
-                    pattern.material.SetTexture("_BumpMap", standardModel.GetTexture("_BumpMap"));
-                    pattern.material.SetTexture("_DetailNormal", standardModel.GetTexture("_DetailNormal"));
-                    pattern.material.SetTextureScale("_DetailNormal", standardModel.GetTextureScale("_DetailNormal"));
-                    pattern.material.SetColor("_SpecColor", standardModel.GetColor("_SpecColor"));
-                    pattern.material.SetFloat("_Glossiness", standardModel.GetFloat("_Glossiness"));
+                    pattern.material.SetTexture("_BumpMap", modelMaterial.GetTexture("_BumpMap"));
+                    pattern.material.SetTexture("_DetailNormal", modelMaterial.GetTexture("_DetailNormal"));
+                    pattern.material.SetTextureScale("_DetailNormal", modelMaterial.GetTextureScale("_DetailNormal"));
+                    pattern.material.SetColor("_SpecColor", modelMaterial.GetColor("_SpecColor"));
+                    pattern.material.SetFloat("_Glossiness", modelMaterial.GetFloat("_Glossiness"));
                     
-                    pattern.material.SetTextureScale("_MainTex", standardModel.GetTextureScale("_MainTex"));
-                    pattern.material.SetTextureScale("_BumpMap", standardModel.GetTextureScale("_BumpMap"));
+                    pattern.material.SetTextureScale("_MainTex", modelMaterial.GetTextureScale("_MainTex"));
+                    pattern.material.SetTextureScale("_BumpMap", modelMaterial.GetTextureScale("_BumpMap"));
 
                     pattern.removeDiffuse = true;
                     pattern.removeNormal = true;

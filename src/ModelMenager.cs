@@ -248,9 +248,9 @@ public class ModelMenager : MonoBehaviour
         }
         else
         {
-            GameObject holderForImageToFace = GameObject.Find("Canvas").transform.Find("SharePicture").Find("Holder").Find("ImageForInstagram").gameObject;
+            GameObject holderForImageToInstagram = GameObject.Find("Canvas").transform.Find("SharePicture").Find("Holder").Find("ImageForInstagram").gameObject;
 
-            Image imageHolder = holderForImageToFace.GetComponent<Image>();
+            Image imageHolder = holderForImageToInstagram.GetComponent<Image>();
 
             if (imageHolder.sprite != null)
             {

@@ -734,8 +734,8 @@ public static class Parser
             }
             material.id = int.Parse(model.Attribute("id").Value);
             material.intensity = float.Parse(model.Element("Intensity").Value, CultureInfo.InvariantCulture);
-            int secularIntensity = int.Parse(model.Element("Specular").Value);
-            material.specularColor = new Color(secularIntensity / 255f, secularIntensity / 255f, secularIntensity / 255f);
+            int specularIntensity = int.Parse(model.Element("Specular").Value);
+            material.specularColor = new Color(specularIntensity / 255f, specularIntensity / 255f, specularIntensity / 255f);
             material.smoothness = float.Parse(model.Element("Smoothness").Value, CultureInfo.InvariantCulture);
             material.detailNormalMapTile = float.Parse(model.Element("DetailNormalMapTile").Value, CultureInfo.InvariantCulture);
             material.nameOfDetalNormalMap = model.Element("NameOfDetailNormalMap").Value;
@@ -922,11 +922,11 @@ public static class Parser
         }
         GlobalVariables.currentAccessories = null;
         float dressRotationY = float.Parse(partOfDress.Attribute("Rotation").Value, CultureInfo.InvariantCulture);
-        Vector3 tempQuaternion = new Vector3(0.0f, dressRotationY, 0.0f);
+        Vector3 dressEulerAngles = new Vector3(0.0f, dressRotationY, 0.0f);
 
         GameObject.Find("ScriptsHolder").GetComponent<RotationOfModel>().SetAngleForRotation(dressRotationY);
 
-        GameObject.Find("3dScene").transform.Find("Model").Find("RotationHolder").transform.localEulerAngles = tempQuaternion;
+        GameObject.Find("3dScene").transform.Find("Model").Find("RotationHolder").transform.localEulerAngles = dressEulerAngles;
         GameObject.Find("ScriptsHolder").GetComponent<RotationOfModel>().ResotreHorisontalRotation();
 
         GlobalVariables.typeOfDressPart = "DressBelts";
@@ -1035,13 +1035,13 @@ public static class Parser
         botPart.SetAttributeValue("id", GlobalVariables.dress.dressBottom.id.ToString());
         botPart.Add(SaveDressMaterial(GlobalVariables.dress.dressBottom.refToDressMat, false));
 
-        XElement beltPartPart = new XElement("Belt");
-        beltPartPart.SetAttributeValue("id", GlobalVariables.dress.belt.id.ToString());
-        beltPartPart.Add(SaveDressMaterial(GlobalVariables.dress.belt.refToDressMat, false));
+        XElement beltPart = new XElement("Belt");
+        beltPart.SetAttributeValue("id", GlobalVariables.dress.belt.id.ToString());
+        beltPart.Add(SaveDressMaterial(GlobalVariables.dress.belt.refToDressMat, false));
 
         parts.Add(topPart);
         parts.Add(botPart);
-        parts.Add(beltPartPart);
+        parts.Add(beltPart);
 
         if (GlobalVariables.dress.sleeveLeft != null)
         {

@@ -534,38 +534,38 @@ public class ScrollMenager : MonoBehaviour
                     {
                         if (typeOfDressPart == "Pattern")
                         {
-                            Pattern dressPatList;
+                            Pattern dressPattern;
                             if (GlobalVariables.currentAccessories != null)
                             {
-                                dressPatList = GlobalVariables.currentAccessories.refToDressMat;
+                                dressPattern = GlobalVariables.currentAccessories.refToDressMat;
 
                             }
                             else
                             {
-                                dressPatList = GlobalVariables.dress.GetPartOfDress(GlobalVariables.typeOfDressPart).refToDressMat;
+                                dressPattern = GlobalVariables.dress.GetPartOfDress(GlobalVariables.typeOfDressPart).refToDressMat;
                             }
-                            if (dressPatList.numOfColors == 1)
+                            if (dressPattern.numOfColors == 1)
                             {
                                 menuMenagerScript.OpenTileHolder(false, 0);
                             }
                             else
                             {
-                                menuMenagerScript.OpenTileHolder(true, dressPatList.currentTile);
+                                menuMenagerScript.OpenTileHolder(true, dressPattern.currentTile);
                             }
                         }
                         else
                         {
-                            Pattern dressPatList;
+                            Pattern dressPattern;
                             if (GlobalVariables.currentAccessories != null)
                             {
-                                dressPatList = GlobalVariables.currentAccessories.refToDressMat;
+                                dressPattern = GlobalVariables.currentAccessories.refToDressMat;
 
                             }
                             else
                             {
-                                dressPatList = GlobalVariables.dress.GetPartOfDress(GlobalVariables.typeOfDressPart).refToDressMat;
+                                dressPattern = GlobalVariables.dress.GetPartOfDress(GlobalVariables.typeOfDressPart).refToDressMat;
                             }
-                            menuMenagerScript.OpenTileHolder(false, dressPatList.currentTile);
+                            menuMenagerScript.OpenTileHolder(false, dressPattern.currentTile);
                         }
                         
                     }
@@ -654,26 +654,26 @@ public class ScrollMenager : MonoBehaviour
     /// </summary>
     public void RefreshPictursOnThumbs()
     {
-        Pattern dressPatList = new Pattern();
+        Pattern dressPattern = new Pattern();
 		Transform root = null;
 
         if (GlobalVariables.currentAccessories != null)
         {
-			dressPatList.SetValues(GlobalVariables.currentAccessories.refToDressMat);
+			dressPattern.SetValues(GlobalVariables.currentAccessories.refToDressMat);
 			GlobalVariables.currentAccessories.LoadTextures_AO_N ();
 
 			root = GameObject.Find("Canvas").transform.Find("EditMaterialAccessories").Find("Holder").Find("ButtonsHolder");
         }
         else
         {
-			dressPatList.SetValues(GlobalVariables.dress.GetPartOfDress(GlobalVariables.typeOfDressPart).refToDressMat);
+			dressPattern.SetValues(GlobalVariables.dress.GetPartOfDress(GlobalVariables.typeOfDressPart).refToDressMat);
 			GlobalVariables.dress.GetPartOfDress (GlobalVariables.typeOfDressPart).LoadTextures_AO_N();
 
 			root = GameObject.Find("Canvas").transform.Find("EditMaterialDress").Find("Holder").Find("ButtonsHolder");
         }
 
-		dressPatList.LoadTextures ();
-		dressPatList.detailMap.LoadTextures ();
+		dressPattern.LoadTextures ();
+		dressPattern.detailMap.LoadTextures ();
 
         GameObject pattern = root.Find("Pattern").gameObject;
 
@@ -685,29 +685,29 @@ public class ScrollMenager : MonoBehaviour
 
         GameObject color3 = root.Find("Color3").gameObject;
 
-        color1.transform.Find("ImageMask").Find("Image").GetComponent<Image>().color = dressPatList.color1.color;
+        color1.transform.Find("ImageMask").Find("Image").GetComponent<Image>().color = dressPattern.color1.color;
         // One colour shows only Color1, two show Color1 and Color2, three show all; values outside
         // 1 to 3 leave Color2 and Color3 visibility unchanged.
-        if (dressPatList.numOfColors == 1)
+        if (dressPattern.numOfColors == 1)
         {
             color2.SetActive(false);
             color3.SetActive(false);
         }
-        if (dressPatList.numOfColors >= 2)
+        if (dressPattern.numOfColors >= 2)
         {
             color2.SetActive(true);
-            color2.transform.Find("ImageMask").Find("Image").GetComponent<Image>().color = dressPatList.color2.color;
-            if (dressPatList.numOfColors == 2)
+            color2.transform.Find("ImageMask").Find("Image").GetComponent<Image>().color = dressPattern.color2.color;
+            if (dressPattern.numOfColors == 2)
             {
                 color3.SetActive(false);
             }
         }
-        if (dressPatList.numOfColors == 3)
+        if (dressPattern.numOfColors == 3)
         {
             color2.SetActive(true);
             color3.SetActive(true);
-            color2.transform.Find("ImageMask").Find("Image").GetComponent<Image>().color = dressPatList.color2.color;
-            color3.transform.Find("ImageMask").Find("Image").GetComponent<Image>().color = dressPatList.color3.color;
+            color2.transform.Find("ImageMask").Find("Image").GetComponent<Image>().color = dressPattern.color2.color;
+            color3.transform.Find("ImageMask").Find("Image").GetComponent<Image>().color = dressPattern.color3.color;
         }
 
         Material m_spriteTilePattern = GlobalVariables.materials["SriteTilePattern"];
@@ -715,13 +715,13 @@ public class ScrollMenager : MonoBehaviour
 		// detail preview always repeats once.
 		if (!HAS_TILLING)
 		{
-            m_spriteTilePattern.SetFloat("RepeatX", dressPatList.currentTile);
-            m_spriteTilePattern.SetFloat("RepeatY", dressPatList.currentTile);
+            m_spriteTilePattern.SetFloat("RepeatX", dressPattern.currentTile);
+            m_spriteTilePattern.SetFloat("RepeatY", dressPattern.currentTile);
         }
 
         // The rect is height by height from the bottom-left, so a wider preview is cropped on the
         // right; the texture must be at least as wide as it is tall.
-        Sprite newPatSprite = Sprite.Create(dressPatList.channelMapPreview, new Rect(0, 0, dressPatList.channelMapPreview.height, dressPatList.channelMapPreview.height), new Vector2(0, 0));
+        Sprite newPatSprite = Sprite.Create(dressPattern.channelMapPreview, new Rect(0, 0, dressPattern.channelMapPreview.height, dressPattern.channelMapPreview.height), new Vector2(0, 0));
 
         pattern.transform.Find("ImageMask").Find("Image").GetComponent<Image>().sprite = newPatSprite;
 
@@ -729,7 +729,7 @@ public class ScrollMenager : MonoBehaviour
         m_spriteTileDetail.SetFloat("RepeatX", 1f);
         m_spriteTileDetail.SetFloat("RepeatY", 1f);
 
-        Texture2D detailPreview = dressPatList.detailMap.detailNormalMapPreview;
+        Texture2D detailPreview = dressPattern.detailMap.detailNormalMapPreview;
         Sprite newDetailSprite = Sprite.Create(detailPreview, 
             new Rect(0, 0, detailPreview.height, detailPreview.height), 
             new Vector2(0, 0));
@@ -738,17 +738,17 @@ public class ScrollMenager : MonoBehaviour
 		normalDetail.transform.Find("ImageMask").Find("Image").GetComponent<Image>().sprite = newDetailSprite;
 
 		// ID labels are written only for the colour buttons made visible above.
-		root.Find("NormalDetail").Find("ImageMask").Find("ID").GetComponent<Text>().text = dressPatList.detailMap.id.ToString ();
-		root.Find("Pattern").Find("ImageMask").Find("ID").GetComponent<Text>().text = dressPatList.id.ToString ();
-		if (dressPatList.numOfColors == 3)
+		root.Find("NormalDetail").Find("ImageMask").Find("ID").GetComponent<Text>().text = dressPattern.detailMap.id.ToString ();
+		root.Find("Pattern").Find("ImageMask").Find("ID").GetComponent<Text>().text = dressPattern.id.ToString ();
+		if (dressPattern.numOfColors == 3)
 		{
-			root.Find("Color3").Find("ImageMask").Find("ID").GetComponent<Text>().text = dressPatList.color3.id.ToString ();
+			root.Find("Color3").Find("ImageMask").Find("ID").GetComponent<Text>().text = dressPattern.color3.id.ToString ();
 		} 
-		if (dressPatList.numOfColors >= 2)
+		if (dressPattern.numOfColors >= 2)
 		{
-			root.Find("Color2").Find("ImageMask").Find("ID").GetComponent<Text>().text = dressPatList.color2.id.ToString ();
+			root.Find("Color2").Find("ImageMask").Find("ID").GetComponent<Text>().text = dressPattern.color2.id.ToString ();
 		}
-		root.Find("Color1").Find("ImageMask").Find("ID").GetComponent<Text>().text = dressPatList.color1.id.ToString ();
+		root.Find("Color1").Find("ImageMask").Find("ID").GetComponent<Text>().text = dressPattern.color1.id.ToString ();
     }
 
     public void ChangeSelectionOnChoseAccessoriesMap()
